@@ -1,0 +1,167 @@
+using System;
+using GApiWrapper;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace GApiWrapper
+{
+    public partial class G_Api
+    {
+        #region Auxiliary Functions
+
+        /// <summary>
+        /// Reads numberOfInterfaces native records of 40 bytes each. Byte offsets within a record:
+        /// 0 interface type, 1 controller, 2 interface number, 3 host communication type, 4 host
+        /// interface type (int32), 8 serial, 12 device index, 16 IP address, 20 TCP port (uint16),
+        /// 22 port number, 24 subnet mask, 28 host serial, 32 default gateway. A count of zero
+        /// gives an empty list.
+        /// </summary>
+        unsafe static private void Interface_TranslateInterfaceData(G_InterfaceData_t* interfaceData, uint numberOfInterfaces, out List<InterfaceData> interfaceList)
+        {
+            // Initialize list
+            interfaceList = new List<InterfaceData>((int)numberOfInterfaces);
+
+            // For all interface data objects ...
+            if (0 < numberOfInterfaces)
+            {
+                // ptr sits 2 bytes into the record, so each offset in the code is the record
+                // offset minus 2. For example, ptr + 2 is offset 4.
+                var ptr = (byte*)interfaceData + 2;
+
+                // The count is decremented after each pass, so exactly numberOfInterfaces records
+                // are read. Record k starts 40 * k bytes after the first.
+                do
+                {
+                    // Create empty interface data object
+                    InterfaceData nextData = new InterfaceData();
+
+                    // Transfer all members
+                    nextData.InterfaceType = (InterfaceType)(*(ptr - 2));
+                    nextData.ControllerNumber = (*(ptr - 1));
+                    nextData.InterfaceNumber = (*ptr);
+                    nextData.HostCommunicationType = (HostCommunicationType)(*(ptr + 1));
+                    nextData.HostInterfaceType = (HostInterfaceType)(*(Int32*)(ptr + 2));
+                    nextData.Serial = (*(UInt32*)(ptr + 6));
+                    nextData.DeviceIndex = (*(UInt32*)(ptr + 10));
+                    nextData.IpAddress = (*(UInt32*)(ptr + 14));
+                    nextData.TcpPort = (*(UInt16*)(ptr + 18));
+                    nextData.PortNumber = (*(byte*)(ptr + 20));
+                    nextData.SubNetMask = (*(UInt32*)(ptr + 22));
+                    nextData.HostSerial = (*(UInt32*)(ptr + 26));
+                    nextData.DefaultGateway = (*(UInt32*)(ptr + 30));
+
+                    // Add object to list
+                    interfaceList.Add(nextData);
+
+                    // Go to start of next data object in array
+                    ptr += 40;
+
+                } while (0 < --numberOfInterfaces);
+            }
+        }
+
+
+        /// <summary>
+        /// Common layout: offset 0 holds the host type (int32), 4 the controller, 5 the interface,
+        /// and 6 the flags (uint16). Bytes from offset 8 onward depend on the case taken below.
+        /// </summary>
+        unsafe private static void Interface_TranslateInterfaceInfo_Managed2Native(InterfaceInfo managedInterfaceInfo, G_InterfaceInfo_t* nativeInterfaceInfo)
+        {
+            byte* nativeBytes = (byte*)nativeInterfaceInfo;
+
+            *(Int32*)(nativeBytes + 0) = (Int32)managedInterfaceInfo.HostInterfaceType;
+            *(byte*)(nativeBytes + 4) = managedInterfaceInfo.ControllerNumber;
+            *(byte*)(nativeBytes + 5) = managedInterfaceInfo.InterfaceNumber;
+            // Flags are cut to 16 bits, so only values up to 0xffff reach the native side.
+            UInt16 flags = (UInt16)managedInterfaceInfo.Flags;
+            *(UInt16*)(nativeBytes + 6) = flags;
+
+            HostInterfaceType hostInterfaceType = managedInterfaceInfo.HostInterfaceType;
+
+            // The Ethernet layout is taken for the Ethernet host type, or when ETHERNET is set
+            // without USB_OVER_ETHERNET. In that layout offset 8 holds the port, 10 and 11 are
+            // zero, and 12 holds the address. The USB over Ethernet layout shifts these by 4 to
+            // fit the card number at offset 8.
+            if (hostInterfaceType == HostInterfaceType.Ethernet || ((flags & 0x0004) != 0 && (flags & 0x0002) == 0))
+            {
+                // Ethernet: TCP port and IP address
+                *(UInt16*)(nativeBytes + 6) = (UInt16)(flags | 0x0001);
+                *(UInt16*)(nativeBytes + 8) = (UInt16)managedInterfaceInfo.TcpPort;
+                *(SByte*)(nativeBytes + 10) = (SByte)0;
+                *(SByte*)(nativeBytes + 11) = (SByte)0;
+                *(Int32*)(nativeBytes + 12) = (Int32)managedInterfaceInfo.IpAddress;
+            }
+            else if ((flags & 0x0002) != 0)
+            {
+                // USB over Ethernet: card number, TCP port and IP address
+                *(UInt16*)(nativeBytes + 6) = (UInt16)(flags | 0x0001);
+                *(Int32*)(nativeBytes + 8) = (Int32)managedInterfaceInfo.CardNumber;
+                *(UInt16*)(nativeBytes + 12) = (UInt16)managedInterfaceInfo.TcpPort;
+                *(SByte*)(nativeBytes + 14) = (SByte)0;
+                *(SByte*)(nativeBytes + 15) = (SByte)0;
+                *(Int32*)(nativeBytes + 16) = (Int32)managedInterfaceInfo.IpAddress;
+            }
+            else
+            {
+                // APIX2 ADK writes only a one-byte port number at offset 8. Every other type
+                // writes a 32-bit card number there.
+                switch (hostInterfaceType)
+                {
+                    case HostInterfaceType.APIX2_ADK__TX:
+                    case HostInterfaceType.APIX2_ADK__RX:
+                        *(byte*)(nativeBytes + 8) = managedInterfaceInfo.PortNumber;
+                        break;
+                    default:
+                        *(Int32*)(nativeBytes + 8) = (Int32)managedInterfaceInfo.CardNumber;
+                        break;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Codes 1 to 4 become Gbit/s values, for example 2 gives 5.0. The value 0 and every code
+        /// of 5 or more give 0.0.
+        /// </summary>
+        private static void PcieDma_TranslateLinkSpeed(byte apiLinkSpeed, out float number)
+        {
+            switch (apiLinkSpeed)
+            {
+                case 1:
+                    number = 2.5f;
+                    return;
+                case 2:
+                    number = 5.0f;
+                    return;
+                case 3:
+                    number = 8.0f;
+                    return;
+                case 4:
+                    number = 16.0f;
+                    return;
+                default:
+                    number = 0.0f;
+                    return;
+            }
+        }
+
+        #endregion Auxiliary Functions
+
+
+        /// <summary>
+        /// A handle equal to InvalidPortHandle is skipped without error. Otherwise the return code
+        /// goes to the shared error handler.
+        /// </summary>
+        public static void CloseInterface(UInt32 portHandle)
+        {
+            // If port is valid
+            if (portHandle != InvalidPortHandle)
+            {
+                // Close interface
+                UInt32 apiRetVal = Module1.G_CloseInterface(portHandle);
+
+                Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            }
+        }
+    }
+}

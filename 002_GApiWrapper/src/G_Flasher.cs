@@ -1,0 +1,33 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace GApiWrapper
+{
+    public class G_Flasher
+    {
+        #region Prototypes
+
+        public delegate void ProgressCallback(byte percentage, string message);
+
+        #endregion
+
+
+        public enum ResetController_Mode : int
+        {
+            START_BOOTLOADER = 0x00,
+            SOFTWARE_RESET = 0x01
+        }
+
+        /// <summary>
+        /// Mode is narrowed to a byte, and checkForSuccess is passed as 1 or 0. The return code
+        /// goes to the shared error handler.
+        /// </summary>
+        public static void ResetController(UInt32 portHandle, ResetController_Mode mode, [MarshalAs(UnmanagedType.U1)]bool checkForSuccess)
+        {
+            UInt32 apiRetVal = Module1.G_Flasher_ResetController(portHandle, (byte)mode, checkForSuccess ? (byte)1 : (byte)0);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            return;
+        }
+    }
+}
