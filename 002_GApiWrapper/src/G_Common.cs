@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 
 namespace GApiWrapper
 {
@@ -12,6 +13,57 @@ namespace GApiWrapper
             UInt32 apiRetVal = Module1.G_Common_InitInterface(portHandle);
             Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             return;
+        }
+
+        /// <summary>
+        /// Line based: version, build date, build time, feature code, then further lines.
+        /// </summary>
+        public static void GetFirmwareVersion(UInt32 portHandle, out String version)
+        {
+            StringBuilder text = new StringBuilder(1024);
+            UInt32 apiRetVal = Module1.G_Common_GetFirmwareVersion(portHandle, text, (UInt32)text.Capacity);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            version = text.ToString();
+        }
+
+        /// <summary>
+        /// In degree Celsius; a device without a sensor reports 0.
+        /// </summary>
+        public static void GetTemperature(UInt32 portHandle, out float coreTemperature, out float coreTemperatureMax, out float coreTemperatureMin, out float boardTemperature)
+        {
+            UInt32 apiRetVal = Module1.G_Common_GetTemperature(portHandle, out coreTemperature, out coreTemperatureMax, out coreTemperatureMin, out boardTemperature);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+        }
+
+        /// <summary>
+        /// The address is in network byte order, first octet in the lowest byte.
+        /// </summary>
+        public static void Ethernet_IpAddress_Set(UInt32 portHandle, UInt32 ipAddress)
+        {
+            UInt32 apiRetVal = Module1.G_Common_Ethernet_IpAddress_Set(portHandle, ipAddress);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+        }
+
+        public static void Ethernet_SubNetMask_Set(UInt32 portHandle, UInt32 subNetMask)
+        {
+            UInt32 apiRetVal = Module1.G_Common_Ethernet_SubNetMask_Set(portHandle, subNetMask);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+        }
+
+        public static void Ethernet_DefaultGateway_Set(UInt32 portHandle, UInt32 defaultGateway)
+        {
+            UInt32 apiRetVal = Module1.G_Common_Ethernet_DefaultGateway_Set(portHandle, defaultGateway);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+        }
+
+        /// <summary>
+        /// The device checks the new code against its licence and refuses a code it does not
+        /// accept.
+        /// </summary>
+        public static void FeatureCode_Set(UInt32 portHandle, String featureCode)
+        {
+            UInt32 apiRetVal = Module1.G_Common_FeatureCode_Set(portHandle, featureCode);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
     }
 }

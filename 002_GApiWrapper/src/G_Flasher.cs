@@ -16,7 +16,8 @@ namespace GApiWrapper
         public enum ResetController_Mode : int
         {
             START_BOOTLOADER = 0x00,
-            SOFTWARE_RESET = 0x01
+            SOFTWARE_RESET = 0x01,
+            Soft = SOFTWARE_RESET
         }
 
         /// <summary>
@@ -28,6 +29,16 @@ namespace GApiWrapper
             UInt32 apiRetVal = Module1.G_Flasher_ResetController(portHandle, (byte)mode, checkForSuccess ? (byte)1 : (byte)0);
             Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             return;
+        }
+
+        /// <summary>
+        /// Sends the update file to the device, reporting progress through the callback. The
+        /// device refuses a file made for another device type.
+        /// </summary>
+        public static void FlashFirmware(UInt32 portHandle, string fileName, ProgressCallback progress)
+        {
+            UInt32 apiRetVal = Module1.G_Flasher_FlashFirmware(portHandle, fileName, progress);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
     }
 }

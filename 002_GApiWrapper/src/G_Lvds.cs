@@ -95,7 +95,10 @@ namespace GApiWrapper
             VHDL_VERSION = 0x00,
             HARDWARE_VERSION = 0x01,
             SERDES = 0x02,
-            LOCK_STATE = 0x03
+            LOCK_STATE = 0x03,
+            HardwareSerialNumber = 0x04,
+            FirmwareVersion = VHDL_VERSION,
+            HardwareVersion = HARDWARE_VERSION
         }
 
 
@@ -247,7 +250,9 @@ namespace GApiWrapper
             APIX_INAP562R = 0x18,
 
             [Description("Unknown")]
-            UNKNOWN = 0x00
+            UNKNOWN = 0x00,
+            [Description("Unknown")]
+            Undefined = UNKNOWN
         }
         #endregion Enumerations
 
@@ -286,6 +291,64 @@ namespace GApiWrapper
         public static bool IsGenerator(UInt32 portHandle)
         {
             return Module1.G_Lvds_IsGenerator(portHandle) != 0;
+        }
+
+
+        public static void Common_Property_GetById(UInt32 portHandle, Common_PropertyId propertyId, out UInt32 value)
+        {
+            UInt32 apiRetVal = Module1.G_Lvds_Common_Property_GetById(portHandle, (UInt32)propertyId, out value);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+        }
+
+
+        /// <summary>
+        /// Gives the display name (Description) of the serializer the native code names.
+        /// </summary>
+        public static void Common_SerDes_Get(UInt32 portHandle, out string serDesName)
+        {
+            byte apiValue;
+            UInt32 apiRetVal = Module1.G_Lvds_Common_SerDes_Get(portHandle, out apiValue);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            Lvds_Serdes serDes = Translate_SerDes(apiValue);
+            serDesName = ((DescriptionAttribute)typeof(Lvds_Serdes).GetField(serDes.ToString())
+                .GetCustomAttributes(typeof(DescriptionAttribute), false)[0]).Description;
+        }
+
+
+        /// <summary>
+        /// The deserializer code is FrameGrabber_Deserializer numbering, so it is cast, not
+        /// translated.
+        /// </summary>
+        public static void FrameGrabber1_GetHardwareInfo(UInt32 portHandle, out UInt32 fpgaVersion, out UInt32 hardwareVersion, out FrameGrabber_Deserializer deserializer, out LockState lockState)
+        {
+            byte apiDeserializer, apiLockState;
+            UInt32 apiRetVal = Module1.G_Lvds_FrameGrabber1_GetHardwareInfo(portHandle, out fpgaVersion, out hardwareVersion, out apiDeserializer, out apiLockState);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            deserializer = (FrameGrabber_Deserializer)apiDeserializer;
+            lockState = (LockState)apiLockState;
+        }
+
+
+        /// <summary>
+        /// The native timing array holds the members of the response in declaration order.
+        /// </summary>
+        public static void FrameGenerator_GetHardwareInfo(UInt32 portHandle, out FrameGenerator_GetHardwareInfo_Rsp hardwareInfo)
+        {
+            UInt32[] timing = new UInt32[9];
+            byte apiSerializer;
+            hardwareInfo = new FrameGenerator_GetHardwareInfo_Rsp();
+            UInt32 apiRetVal = Module1.G_Lvds_FrameGenerator_GetHardwareInfo(portHandle, timing, out hardwareInfo.FpgaVersion, out apiSerializer);
+            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            hardwareInfo.PixelClockFrequency = timing[0];
+            hardwareInfo.H_BlankWidth = timing[1];
+            hardwareInfo.H_Total = timing[2];
+            hardwareInfo.H_SyncWidth = timing[3];
+            hardwareInfo.H_FrontPorch = timing[4];
+            hardwareInfo.V_BlankWidth = timing[5];
+            hardwareInfo.V_Total = timing[6];
+            hardwareInfo.V_SyncWidth = timing[7];
+            hardwareInfo.V_FrontPorch = timing[8];
+            hardwareInfo.Serializer = Translate_SerDes(apiSerializer);
         }
         #endregion Functions
     }
