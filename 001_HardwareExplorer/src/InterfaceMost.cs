@@ -169,5 +169,32 @@ namespace HardwareExplorer
         }
 
         #endregion
+
+        /// <summary>
+        /// Byte values, stored in the configuration file as numbers.
+        /// </summary>
+        public enum Most_DeviceMode : byte
+        {
+            TimingMaster = 0,
+            Slave = 1,
+            Spy = 2
+        }
+
+        public enum Most_ClockMode : byte
+        {
+            Hz_44100 = 0
+        }
+
+        public enum Most_LogicalNodeAddressMode : byte
+        {
+            DeriveFromPosition = 0,
+            Static = 1
+        }
+
+        public enum Most_NetworkMasterMode : byte
+        {
+            Master = 0,
+            Slave = 1
+        }
     }
 }

@@ -1,0 +1,56 @@
+namespace HardwareExplorer
+{
+    /// <summary>
+    /// Keys of the device tree's images, in the order TreeView_Devices_BuildImageList adds them,
+    /// so a member's value is its image index. The last two have no image of their own.
+    /// </summary>
+    public enum ImageListKeys
+    {
+        DUMMY,
+        workstation1,
+        PCI,
+        PCI_inactive,
+        PCIe,
+        PCIe_inactive,
+        PXI,
+        PXI_inactive,
+        PXIe,
+        PXIe_inactive,
+        USB,
+        USB_inactive,
+        ETHERNET,
+        ETHERNET_inactive,
+        CAN,
+        CAN_inactive,
+        LIN,
+        LIN_inactive,
+        KLINE,
+        KLINE_inactive,
+        MOST,
+        MOST_inactive,
+        LVDS,
+        LVDS_inactive,
+        LVDS_Grabber,
+        LVDS_Generator,
+        FLEXRAY,
+        FLEXRAY_inactive,
+        NET2RUN,
+        NET2RUN_inactive,
+        IO,
+        IO_inactive,
+        USERCODE,
+        USERCODE_inactive,
+        SEQUENCE,
+        SEQUENCE_inactive,
+        Resistor,
+        Resistor_inactive,
+        Serial,
+        Serial_inactive,
+        FileSystem,
+        FileSystem_inactive,
+        CAN_STM,
+        CAN_STM_inactive,
+        LVDS_Grabber_inactive,
+        LVDS_Generator_inactive
+    }
+}
