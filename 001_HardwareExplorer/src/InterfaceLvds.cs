@@ -58,7 +58,7 @@ namespace HardwareExplorer
                 if (G_Lvds.IsGrabber(portHandle))
                 {
                     LvdsType = "Grabber";
-                    FrameGrabber1_GetHardwareInfo(portHandle, out pixelClock, out fpgaVersion, out sourceDevice,
+                    FrameGrabber1_GetHardwareInfo(portHandle, out fpgaVersion, out pixelClock, out sourceDevice,
                         out lockState);
                     // The FPGA version comes in hundredths, so 123 is shown as "1.23".
                     // InvariantCulture keeps "." as the separator on every locale.
