@@ -95,7 +95,7 @@ namespace Tests
                     (firmware.FirmwareVersion, firmware.FirmwareDate, firmware.FirmwareTime, firmware.FirmwareFeatureCode, firmware.FirmwareAdditionalInfo));
 
                 Device4121 dragon = (Device4121)Dev(3001);
-                Assert.Equal(("2.15", "3.10", "127.0.0.11", "255.0.0.0", "127.0.0.1", 5000),
+                Assert.Equal(("2.15", "3.10", "127.0.0.11", "255.0.0.0", "127.0.0.1", 5001),
                     (dragon.VhdlDesignVersion, dragon.HardwareVersion, dragon.IpAddress, dragon.SubNetMask, dragon.DefaultGateway, dragon.TcpPort));
 
                 DeviceFpga4120 grabber = (DeviceFpga4120)Dev(4001);

@@ -34,8 +34,8 @@ namespace Tests
         public static InterfaceInfo Card(HostInterfaceType type, uint card = 0, byte controller = 0) =>
             new InterfaceInfo { HostInterfaceType = type, CardNumber = card, ControllerNumber = controller };
 
-        public static InterfaceInfo Ethernet(HostInterfaceType type, string ip, byte controller = 0) =>
-            new InterfaceInfo { HostInterfaceType = type, Flags = InterfaceInfo_Flags.EthernetParameters, IpAddress = Ip(ip), TcpPort = 5000, ControllerNumber = controller };
+        public static InterfaceInfo Ethernet(HostInterfaceType type, string ip, byte controller = 0, ushort port = 5000) =>
+            new InterfaceInfo { HostInterfaceType = type, Flags = InterfaceInfo_Flags.EthernetParameters, IpAddress = Ip(ip), TcpPort = port, ControllerNumber = controller };
 
         private static List<InterfaceData> ScanEthernet(string settings)
         {
@@ -75,7 +75,7 @@ namespace Tests
             Assert.Empty(ScanEthernet("<ScanMode>1</ScanMode><IPList><IPAddress value=\"127.0.0.11\" checkState=\"0\" /></IPList>"));
 
             InterfaceData dragon = ScanEthernet("<ScanMode>1</ScanMode><IPList><IPAddress value=\"127.0.0.11\" /></IPList>").First();
-            Assert.Equal((3001u, Ip("127.0.0.11"), (ushort)5000, Ip("255.0.0.0"), Ip("127.0.0.1")),
+            Assert.Equal((3001u, Ip("127.0.0.11"), (ushort)5001, Ip("255.0.0.0"), Ip("127.0.0.1")),
                 (dragon.Serial, dragon.IpAddress, dragon.TcpPort, dragon.SubNetMask, dragon.DefaultGateway));
 
             string adapters = "<ScanMode>2</ScanMode><NetworkAdapters><NetworkAdapter ip=\"127.0.0.1\" mask=\"255.0.0.0\" checkState=\"{0}\" /></NetworkAdapters>";
@@ -146,7 +146,7 @@ namespace Tests
         [Fact]
         public void LvdsQueries_ReadPropertiesSerializerAndGrabberAndGeneratorInfo()
         {
-            InterfaceInfo dragon = Ethernet(HostInterfaceType.DeviceType_4121, "127.0.0.11");
+            InterfaceInfo dragon = Ethernet(HostInterfaceType.DeviceType_4121, "127.0.0.11", 0, 5001);
             uint[] properties = OnDevice(dragon, h => new[] { G_Lvds.Common_PropertyId.FirmwareVersion, G_Lvds.Common_PropertyId.HardwareVersion, G_Lvds.Common_PropertyId.HardwareSerialNumber }
                 .Select(id => { uint v; G_Lvds.Common_Property_GetById(h, id, out v); return v; }).ToArray());
             Assert.Equal(new[] { 215u, 310u, 30017u }, properties);

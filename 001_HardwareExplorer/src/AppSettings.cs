@@ -274,11 +274,16 @@ namespace HardwareExplorer
 
             // Select the node and place the results in an iterator.
             System.Xml.XPath.XPathNodeIterator it = nav.Select(xPath);
+            List<System.Xml.XPath.XPathNavigator> found = new List<System.Xml.XPath.XPathNavigator>();
             while (it.MoveNext())
             {
-                // Removes every node matching the path, so the list is empty before it is
-                // rewritten.
-                it.Current.DeleteSelf();
+                found.Add(it.Current.Clone());
+            }
+            // Deleting after the iteration, which a deletion would end, removes every node
+            // matching the path, so the list is empty before it is rewritten.
+            foreach (System.Xml.XPath.XPathNavigator node in found)
+            {
+                node.DeleteSelf();
             }
         }
         #endregion
