@@ -81,7 +81,10 @@ namespace Tests
 
                 Assert.Equal(Common.DeviceList.Sum(d => d.InterfaceList.Count + d.SlaveDeviceList.Sum(s => s.InterfaceList.Count)),
                     XElement.Load(Common.ConfigFilePath).Descendants("Interface").Count());
-                Assert.Contains(Application.OpenForms.Cast<Form>(), f => f is ScanEthernetWarning);
+                Form warning = Application.OpenForms.Cast<Form>().Single(f => f is ScanEthernetWarning);
+                ((CheckBox)warning.Controls.Find("checkBoxDoNotShowAgain", true)[0]).Checked = true;
+                ((Button)warning.Controls.Find("button_OK", true)[0]).PerformClick();
+                Assert.Contains("<ShowEthernetScanWarning>False</ShowEthernetScanWarning>", File.ReadAllText(Ui.SettingsFile));
             });
         }
 
