@@ -239,7 +239,8 @@ static int is_usb(const device_t *d, const void *arg)
 
 typedef struct { int mode, n_ips, n_adapters; uint32_t ips[64], adapters[64][2]; } scan_settings_t;
 
-static const char *attribute(const char *element, const char *name, char *value, size_t size)
+/* value holds 64 bytes */
+static const char *attribute(const char *element, const char *name, char *value)
 {
     char pattern[40];
     const char *p, *end = strchr(element, '>');
@@ -247,7 +248,6 @@ static const char *attribute(const char *element, const char *name, char *value,
     value[0] = 0;
     if ((p = strstr(element, pattern)) && (!end || p < end))
         sscanf(p + strlen(pattern), "%63[^\"]", value);
-    (void)size;
     return value;
 }
 
@@ -273,12 +273,12 @@ static void read_scan_settings(scan_settings_t *s)
     if ((p = strstr(text, "<ScanMode>")))
         s->mode = atoi(p + strlen("<ScanMode>"));
     for (p = text; (p = strstr(p, "<IPAddress ")) && s->n_ips < 64; p++)
-        if (strcmp(attribute(p, "checkState", value, sizeof value), "0"))
-            s->ips[s->n_ips++] = parse_ip(attribute(p, "value", value, sizeof value));
+        if (strcmp(attribute(p, "checkState", value), "0"))
+            s->ips[s->n_ips++] = parse_ip(attribute(p, "value", value));
     for (p = text; (p = strstr(p, "<NetworkAdapter ")) && s->n_adapters < 64; p++)
-        if (!strcmp(attribute(p, "checkState", value, sizeof value), "1")) {
-            s->adapters[s->n_adapters][0] = parse_ip(attribute(p, "ip", value, sizeof value));
-            s->adapters[s->n_adapters++][1] = parse_ip(attribute(p, "mask", mask, sizeof mask));
+        if (!strcmp(attribute(p, "checkState", value), "1")) {
+            s->adapters[s->n_adapters][0] = parse_ip(attribute(p, "ip", value));
+            s->adapters[s->n_adapters++][1] = parse_ip(attribute(p, "mask", mask));
         }
     free(text);
 }
