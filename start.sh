@@ -19,7 +19,8 @@ if [ ! -f "$settings" ]; then
 </Application></Settings></HardwareExplorer></Settings>
 XML
 fi
-"$top/stubs/build/G_Api_Server" &
-server=$!
-trap 'kill $server' EXIT
+export G_API_SERVER="$top/stubs/build/G_Api_Server"
+"$G_API_SERVER" &
+# Tools > Restart G-API Service may have replaced the server started here by another process.
+trap 'pkill -xf "$G_API_SERVER" || true' EXIT
 mono "$top/001_HardwareExplorer/bin/Debug/net48/HardwareExplorer.exe"

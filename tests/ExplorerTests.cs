@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -348,6 +349,29 @@ namespace Tests
                 Refresh();
             });
             Assert.True(Dev(6001).Available);
+        }
+
+        [Fact]
+        public void Job10_Tools_RestartGApiServiceReplacesTheServer_AndWithoutOneTheServerCheckFails()
+        {
+            Func<Process> server = () => Assert.Single(Process.GetProcessesByName("G_Api_Server"));
+            int before = server().Id;
+            List<string> boxes = Ui.Answering(DialogResult.OK, () => Call(Common.MainForm, "MainMenu_Tools_RestartGApiService_Click", null, EventArgs.Empty));
+            Assert.Equal(new[] { "G-API Service has been reset successfully." }, boxes);
+            Process after = server();
+            Assert.NotEqual(before, after.Id);
+
+            after.Kill();
+            after.WaitForExit();
+            try
+            {
+                Assert.False(Common.IsServerRunning());
+            }
+            finally
+            {
+                Ui.Answering(DialogResult.OK, Common.ResetServer);
+            }
+            server();
         }
 
         [Fact]
