@@ -291,20 +291,13 @@ namespace Tests
         public void Job09_File_SaveExportsAndOpenImportsAndReloadsTheConfiguration()
         {
             string exported = Path.Combine(Ui.InstallDir, "export.gcf");
-            Ui.Run(() =>
-            {
-                Common.ConfigInfo.Name = "Exported";
-                File.Copy(Common.ConfigFilePath, exported, true);
-                Common.ConfigInfo.Name = "Changed";
-            });
+            Ui.Run(() => Common.ConfigInfo.Name = "Exported");
+            Ui.Answering(DialogResult.OK, () => Call(Common.MainForm, "MainMenu_File_SaveConfiguration_Click", null, EventArgs.Empty), exported);
             Assert.Equal("Exported", (string)XElement.Load(exported).Element("Configuration").Attribute("name"));
 
-            Ui.Run(() =>
-            {
-                File.Copy(exported, Common.ConfigFilePath, true);
-                Common.LoadConfigFile();
-                Common.Reset();
-            });
+            Ui.Run(() => Common.ConfigInfo.Name = "Changed");
+            List<string> boxes = Ui.Answering(DialogResult.OK, () => Call(Common.MainForm, "MainMenu_File_OpenConfiguration_Click", null, EventArgs.Empty), exported);
+            Assert.Equal(new[] { HardwareExplorer.Properties.Resources.strMainMenuFileOpenWarning, HardwareExplorer.Properties.Resources.strMainMenuFileOpenRestart }, boxes);
             Assert.Equal(("Exported", "Exported"), (Common.ConfigInfo.Name, Ui.Run(() => Tree.Nodes[0].Text)));
         }
 

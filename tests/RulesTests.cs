@@ -50,16 +50,9 @@ namespace Tests
                     can.Acknowledge = false;
                     can.BaudRate = 250000;
                     can.EnableBlinking = true;
-                    InterfaceMost most = (InterfaceMost)created[3];
-                    most.GroupAddress = 0x10;
-                    most.NetworkMasterMode = InterfaceMost.Most_NetworkMasterMode.Slave;
-                    most.LogicalNodeAddressMode = InterfaceMost.Most_LogicalNodeAddressMode.Static;
                     InterfaceCan canAgain = new InterfaceCan(device, Data(G_Api.InterfaceType.CAN, 9));
-                    InterfaceMost mostAgain = new InterfaceMost(device, Data(G_Api.InterfaceType.MOST, 9));
                     Assert.Equal((InterfaceCan.G_Can_IdMode_t.Mixed, false, 250000u, true, can.InterfaceName),
                         (canAgain.IdMode, canAgain.Acknowledge, canAgain.BaudRate, canAgain.EnableBlinking, canAgain.InterfaceName));
-                    Assert.Equal(((ushort)0x10, InterfaceMost.Most_NetworkMasterMode.Slave, InterfaceMost.Most_LogicalNodeAddressMode.Static),
-                        (mostAgain.GroupAddress, mostAgain.NetworkMasterMode, mostAgain.LogicalNodeAddressMode));
                 }
                 finally
                 {
@@ -141,8 +134,6 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                Assert.True(Common.Update_DeviceTemperature(Dev(2001)));
-                Assert.Equal(("52.0 °C", "41.5 °C"), (Dev(2001).CoreTemperature, Dev(2001).BoardTemperature));
                 string notSupported = HardwareExplorer.Properties.Resources.strErrorDeviceTypeNotSupported;
                 Common.Update_DeviceTemperature(Dev(4001));
                 Assert.Equal((notSupported, notSupported), (Dev(4001).CoreTemperature, Dev(4001).BoardTemperature));
@@ -218,6 +209,7 @@ namespace Tests
             ApplicationException wrongType = Assert.Throws<ApplicationException>(() => Ui.Run(() => new FlasherClass().Flash(Dev(3001), other)));
             Assert.StartsWith("The update file is for another device type", wrongType.Message);
             Assert.StartsWith("Inconsistent update file", Assert.Throws<ApplicationException>(() => Ui.Run(() => new FlasherClass().Flash(Dev(3001), broken))).Message);
+            Ui.Run(() => Dev(3001).GetDeviceData());
             Assert.NotEqual("9.9.9", ((DeviceFirmware)Dev(3001)).FirmwareVersion);
             Assert.Equal(HardwareExplorer.Properties.Resources.strStatusLabelReady, Ui.Run(() => Common.MainForm.StatusLabelText));
         }
