@@ -345,7 +345,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_Tools_RestartGApiServiceReplacesTheServer_AndWithoutOneTheServerCheckFails()
+        public void Job10_Tools_RestartGApiServiceReplacesTheServer_AndWithoutOneNoDeviceIsRemoved()
         {
             Func<Process> server = () => Assert.Single(Process.GetProcessesByName("G_Api_Server"));
             int before = server().Id;
@@ -359,6 +359,10 @@ namespace Tests
             try
             {
                 Assert.False(Common.IsServerRunning());
+                int interfaces = XElement.Load(Common.ConfigFilePath).Descendants("Interface").Count();
+                boxes = Ui.Answering(DialogResult.OK, () => Call(Common.MainForm, "MainMenu_Tools_RemoveDisconnectedDevices_Click", null, EventArgs.Empty));
+                Assert.StartsWith(HardwareExplorer.Properties.Resources.strExServerNotRunning, Assert.Single(boxes));
+                Assert.Equal(interfaces, XElement.Load(Common.ConfigFilePath).Descendants("Interface").Count());
             }
             finally
             {

@@ -97,8 +97,12 @@ namespace Tests
                 pcie.DeleteFromConfigFile();
                 Common.ConfigFileRootNode.Add(new XElement("Interface", new XAttribute("id", "8888_0_0_LIN"), new XElement("InterfaceType", 5),
                     new XElement("DeviceType", 88), new XElement("Serial", 8888), new XElement("HostCommType", 3)));
+                Common.ConfigFileRootNode.Add(new XElement("Interface", new XAttribute("id", "8889_4_0_" + (G_Api.InterfaceType)13), new XElement("InterfaceType", 13),
+                    new XElement("ControllerNumber", 4), new XElement("DeviceType", 88), new XElement("Serial", 8889), new XElement("DeviceIndex", 5), new XElement("HostCommType", 3)));
                 Common.ConfigFile_Save();
                 Refresh();
+                // A resistor count that could not be read from the missing device is not stored.
+                Assert.Null(ConfigInterface(Itf(8889, G_Api.InterfaceType.RESISTORS)).Element("NumberOfResistors"));
                 Assert.True(Dev(7001).Available);
                 Assert.Contains(XElement.Load(Common.ConfigFilePath).Descendants("Serial"), e => e.Value == "7001");
                 Assert.False(Dev(8888).Available || Dev(8888).InterfaceList[0].Available);

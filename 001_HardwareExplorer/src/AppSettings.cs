@@ -100,10 +100,9 @@ namespace HardwareExplorer
             }
             catch (GApiErrorException e)
             {
-                // On failure the list becomes empty, so every saved adapter and its check state is
-                // gone once LoadSettings saves.
+                // On failure the saved adapters and their check states are kept as they were.
                 MessageBox.Show(e.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                adapters = new List<G_Api.Ethernet_AdapterInfo>(1);
+                return;
             }
                 
             LinkedList<NetworkAdapter> newAdapterList = new LinkedList<NetworkAdapter>();
@@ -565,14 +564,14 @@ namespace HardwareExplorer
                 Mask        = mask;
                 CheckState  = checkState;
 
-                // convert to uint
+                // convert to uint, byte0 first as in the uint constructor below
                 byte[] temp32   = System.Net.IPAddress.Parse(ip).GetAddressBytes();
                 uint temp       = BitConverter.ToUInt32(temp32, 0);
-                IPAddress_UInt  = (uint)System.Net.IPAddress.HostToNetworkOrder(temp);
+                IPAddress_UInt  = temp;
 
                 temp32          = System.Net.IPAddress.Parse(mask).GetAddressBytes();
                 temp            = BitConverter.ToUInt32(temp32, 0);
-                Mask_UInt       = (uint)System.Net.IPAddress.HostToNetworkOrder(temp);
+                Mask_UInt       = temp;
             }
 
             public NetworkAdapter(uint ip, uint mask, bool checkState)

@@ -217,10 +217,16 @@ namespace HardwareExplorer
         /// <summary>
         /// Rescans first so the Available flags reflect the boards present now. It then deletes
         /// every unavailable interface from the config file and from memory, from the slaves up to
-        /// the hosts.
+        /// the hosts. Without the server there is no scan, so nothing is removed.
         /// </summary>
         public static void RemoveDisconnectedDevices()
         {
+            if (!IsServerRunning())
+            {
+                MessageBox.Show(Properties.Resources.strExServerNotRunning + "\nCould not remove disconnected devices.",
+                    Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
             MainForm.Cursor = Cursors.WaitCursor;
             try
             {
@@ -366,12 +372,13 @@ namespace HardwareExplorer
                 {
                     return;
                 }
-                
+                // The elevated copy does the reset; this instance, which lacks the rights, stops here.
+                return;
             }
 
-            // Makes up to three attempts: nAttempts goes 0, 1, 2, and the error is shown on the
-            // third failure. Only Win32Exception and InvalidOperationException are retried;
-            // anything else propagates.
+            // Makes up to three attempts, one second apart: nAttempts goes 0, 1, 2, and the error
+            // is shown on the third failure. Only Win32Exception and InvalidOperationException are
+            // retried; anything else propagates.
             while (true)
             {
                 try
@@ -382,7 +389,7 @@ namespace HardwareExplorer
                         SetStatus("Stopping Service...");
                         // Stop() returns without waiting for the Stopped state. Start() can then
                         // throw InvalidOperationException while the service is still stopping, and
-                        // the retry loop absorbs that.
+                        // the retry loop waits and tries again.
                         sc.Stop();
                     }
 
@@ -403,6 +410,7 @@ namespace HardwareExplorer
                         else
                         {
                             nAttempts++;
+                            Thread.Sleep(1000);
                             continue;
                         }
                     }
@@ -1015,6 +1023,7 @@ namespace HardwareExplorer
 
                     if (anyIface != null)
                     {
+                        portHandle = G_Api.InvalidPortHandle;
                         try
                         {
                             G_Api.OpenInterface(cmdFlags, anyIface.InterfaceInfo, out portHandle);
@@ -1031,6 +1040,8 @@ namespace HardwareExplorer
                         }
                         catch (GApiErrorException)
                         {
+                            // A read that failed after opening still releases the handle.
+                            G_Api.CloseInterface(portHandle);
                             continue;
                         }
                         dev.Available = true;
@@ -1041,6 +1052,7 @@ namespace HardwareExplorer
                             anyIface = slaveDevice.InterfaceList.First();
                             if (anyIface != null)
                             {
+                                portHandle = G_Api.InvalidPortHandle;
                                 try
                                 {
                                     G_Api.OpenInterface(cmdFlags, anyIface.InterfaceInfo, out portHandle);
@@ -1049,6 +1061,7 @@ namespace HardwareExplorer
                                 }
                                 catch (GApiErrorException)
                                 {
+                                    G_Api.CloseInterface(portHandle);
                                     continue;
                                 }
                                 slaveDevice.Available = true;
@@ -1213,8 +1226,9 @@ namespace HardwareExplorer
         }
 
         /// <summary>
-        /// A missing file gives an empty Interfaces root. Any other load failure first moves the
-        /// bad file aside, then starts from an empty root.
+        /// A missing file or folder gives an empty Interfaces root. Any other load failure first
+        /// moves the bad file aside, then starts from an empty root; if it cannot be moved, the
+        /// process ends.
         /// </summary>
         public static void LoadConfigFile()
         {
@@ -1225,7 +1239,7 @@ namespace HardwareExplorer
             }
             catch (Exception e)
             {
-                if (!(e is System.IO.FileNotFoundException))
+                if (!(e is System.IO.FileNotFoundException) && !(e is System.IO.DirectoryNotFoundException))
                 {
                     Byte suffix = 1;
                     // Picks the first free backup name: devices.xml becomes devices.bak, then
@@ -1243,13 +1257,13 @@ namespace HardwareExplorer
                     {
                         File.Move(ConfigFilePath, backupExt);
                     }
-                    catch (UnauthorizedAccessException)
+                    catch (Exception moveEx) when (moveEx is UnauthorizedAccessException || moveEx is IOException)
                     {
-                        // If the move is refused, the method returns without setting
-                        // ConfigFileRootNode.
+                        // If the move is refused or the file is locked, nothing can be loaded, so
+                        // the process ends with exit code -1 as the user is asked to restart.
                         MessageBox.Show("The device config file is corrupted - please delete or rename '"+ ConfigFilePath + "' and restart HardwareExplorer!",
                                         Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        return;
+                        Environment.Exit(-1);
                     }
                     MessageBox.Show("The device config file is corrupted and was renamed to "+ Path.GetFileName(backupExt) +".",
                                     Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -594,7 +594,8 @@ namespace HardwareExplorer
             // Ordering uses the enum name with ordinal comparison, not the enum value, so CAN,
             // FlexRay, LIN and MOST sort in that order because C < F < L < M. The new entry goes
             // before the first entry with a greater name, or with the same name and a greater
-            // ControllerNumber or InterfaceNumber. Entries with equal keys keep insertion order.
+            // ControllerNumber, or the same ControllerNumber and a greater InterfaceNumber. Entries
+            // with equal keys keep insertion order.
             foreach (Interface iFaceTemp in InterfaceList)
             {
                 int compare = string.Compare(iFace.InterfaceType.ToString(),
@@ -613,7 +614,7 @@ namespace HardwareExplorer
                         break;
                     }
 
-                    if (iFace.InterfaceNumber < iFaceTemp.InterfaceNumber)  // It must be in this position
+                    if (iFace.ControllerNumber == iFaceTemp.ControllerNumber && iFace.InterfaceNumber < iFaceTemp.InterfaceNumber)  // It must be in this position
                     {
                         position = InterfaceList.IndexOf(iFaceTemp);
                         break;

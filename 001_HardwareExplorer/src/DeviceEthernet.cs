@@ -64,13 +64,13 @@ namespace HardwareExplorer
 
                 #region Send new Ip address
 
-                uint interfaceHandle;
+                uint interfaceHandle = G_Api.InvalidPortHandle;
                 G_Api.OpenInterface_CmdFlags openFlags = G_Api.OpenInterface_CmdFlags.INTERFACE_OPEN |
                     G_Api.OpenInterface_CmdFlags.COMMUNICATION_OPEN;
                 Common.SetStatus(Resources.strStatusChangeIp);
                 // The first available interface carries the write. With none available the setter
                 // returns and keeps the stored value, and the finally block still clears the
-                // status.
+                // status. The finally block also closes the interface when the write fails.
                 try
                 {
                     if (InterfaceList.Count == 0)
@@ -94,7 +94,6 @@ namespace HardwareExplorer
 
                     G_Api.OpenInterface(openFlags, iFace.InterfaceInfo, out interfaceHandle);
                     G_Common.Ethernet_IpAddress_Set(interfaceHandle, valueIp);
-                    G_Api.CloseInterface(interfaceHandle);
                 }
                 catch (GApiErrorException ex)
                 {
@@ -106,6 +105,7 @@ namespace HardwareExplorer
                 finally
                 {
                     Common.ResetStatus();
+                    G_Api.CloseInterface(interfaceHandle);
                 }
 
                 #endregion Send new Ip address
@@ -157,7 +157,7 @@ namespace HardwareExplorer
                 #region Send new SubNetMask
 
                 Common.SetStatus(Resources.strStatusChangeSubNetMask);
-                uint interfaceHandle;
+                uint interfaceHandle = G_Api.InvalidPortHandle;
                 G_Api.OpenInterface_CmdFlags openFlags = G_Api.OpenInterface_CmdFlags.INTERFACE_OPEN |
                     G_Api.OpenInterface_CmdFlags.COMMUNICATION_OPEN;
 
@@ -184,7 +184,6 @@ namespace HardwareExplorer
 
                     G_Api.OpenInterface(openFlags, iFace.InterfaceInfo, out interfaceHandle);
                     G_Common.Ethernet_SubNetMask_Set(interfaceHandle, valueSnm);
-                    G_Api.CloseInterface(interfaceHandle);
                 }
                 catch (GApiErrorException ex)
                 {
@@ -194,6 +193,7 @@ namespace HardwareExplorer
                 finally
                 {
                     Common.ResetStatus();
+                    G_Api.CloseInterface(interfaceHandle);
                 }
 
                 #endregion Send new SubNetMask
@@ -236,10 +236,15 @@ namespace HardwareExplorer
                 valueDg += ((UInt32)bytes[1]) << 8;
                 valueDg += ((UInt32)bytes[0]);
 
+                if (_defaultGateway == valueDg) // Do nothing if the value isn't changed
+                {
+                    return;
+                }
+
                 #region Send new DefaultGateway
 
                 Common.SetStatus("Changing Default Gateway Address...");
-                uint interfaceHandle;
+                uint interfaceHandle = G_Api.InvalidPortHandle;
                 G_Api.OpenInterface_CmdFlags openFlags = G_Api.OpenInterface_CmdFlags.INTERFACE_OPEN |
                     G_Api.OpenInterface_CmdFlags.COMMUNICATION_OPEN;
                 try
@@ -264,7 +269,6 @@ namespace HardwareExplorer
 
                     G_Api.OpenInterface(openFlags, iFace.InterfaceInfo, out interfaceHandle);
                     G_Common.Ethernet_DefaultGateway_Set(interfaceHandle, valueDg);
-                    G_Api.CloseInterface(interfaceHandle);
                 }
                 catch (GApiErrorException ex)
                 {
@@ -274,6 +278,7 @@ namespace HardwareExplorer
                 finally
                 {
                     Common.ResetStatus();
+                    G_Api.CloseInterface(interfaceHandle);
                 }
 
                 #endregion Send new DefaultGateway

@@ -192,12 +192,18 @@ namespace HardwareExplorer
             finally
             {
                 // Data is queried only when a handle was obtained, while close is called in every
-                // case.
-                if (portHandle != G_Api.InvalidPortHandle)
+                // case, also when the query throws.
+                try
                 {
-                    GetDeviceData(portHandle);
+                    if (portHandle != G_Api.InvalidPortHandle)
+                    {
+                        GetDeviceData(portHandle);
+                    }
                 }
-                G_Api.CloseInterface(portHandle);
+                finally
+                {
+                    G_Api.CloseInterface(portHandle);
+                }
             }
         }
     }

@@ -61,7 +61,7 @@ namespace HardwareExplorer
         }
 
         public EnumDescConverter(Type type)
-            : base(type.GetType())
+            : base(type)
         {
             // The name and description lookups below all use this stored type.
             myVal = type;

@@ -790,8 +790,15 @@ namespace HardwareExplorer
                     {
                         ctrlNoList.Add(itf.ControllerNumber);
                         G_Api.OpenInterface(G_Api.OpenInterface_CmdFlags.Controller, itf.InterfaceInfo, out hPort);
-                        G_Flasher.ResetController(hPort, G_Flasher.ResetController_Mode.Soft, true);
-                        G_Api.CloseInterface(hPort);
+                        try
+                        {
+                            G_Flasher.ResetController(hPort, G_Flasher.ResetController_Mode.Soft, true);
+                        }
+                        finally
+                        {
+                            // Also closes the controller when its reset fails.
+                            G_Api.CloseInterface(hPort);
+                        }
                     }
                 }
             }
@@ -1112,11 +1119,18 @@ namespace HardwareExplorer
 
 		private void MainMenu_Tools_RefreshConfiguration_Click(object sender, System.EventArgs e)
 		{
-            // The button stays disabled while the reset and the temperature read run.
+            // The button stays disabled while the reset and the temperature read run, and is
+            // enabled again also when they throw.
             this.toolStripButton_RefreshConfiguration.Enabled = false;
-            Common.Reset();
-            Common.Update_DeviceTemperature(Form1.selectedDevice);
-            this.toolStripButton_RefreshConfiguration.Enabled = true;
+            try
+            {
+                Common.Reset();
+                Common.Update_DeviceTemperature(Form1.selectedDevice);
+            }
+            finally
+            {
+                this.toolStripButton_RefreshConfiguration.Enabled = true;
+            }
 		} 
 
 		private void MainMenu_Tools_RefreshConfiguration()

@@ -64,9 +64,10 @@ namespace HardwareExplorer
                     }
                     return UInt32.Parse(val, System.Globalization.NumberStyles.HexNumber, culture);
                 } catch (ArgumentException) {
+                } catch (FormatException) {
                 }
-                // Reached only when a Parse call throws ArgumentException, since every other path
-                // returns from inside the try.
+                // Reached only when a Parse call throws ArgumentException or FormatException (text
+                // that is not hex), since every other path returns from inside the try.
                 return UInt32.MaxValue;
             }
             return base.ConvertFrom(context, culture, value);

@@ -159,7 +159,7 @@ namespace HardwareExplorer
                 string newName = value;
                 // Spaces are stripped before any check, so "CAN 1" is stored as "CAN1".
                 newName = newName.Replace(" ", "");
-                if (_interfaceName == value) {
+                if (_interfaceName == newName) {
                     return;
                 }
                 // do not start with number. Important for powershell

@@ -5,7 +5,7 @@ namespace HardwareExplorer
 {
     /// <summary>
     /// Resistor interface whose count comes from the configuration file if present. Only when it is
-    /// absent is the hardware queried, and the result is stored.
+    /// absent is the hardware queried, and a count the hardware returned is stored.
     /// </summary>
     internal class InterfaceResistors : Interface
     {
@@ -25,8 +25,8 @@ namespace HardwareExplorer
         public uint NumberOfResistors
         {
             get { return _numberOfResistors; }
-            // Private set: only the constructor assigns the count, and that also writes it to the
-            // file.
+            // Private set: only a successful hardware query assigns the count, and that also writes
+            // it to the file.
             private set
             {
                 _numberOfResistors = value;
@@ -40,7 +40,8 @@ namespace HardwareExplorer
         private uint GetNumberOfResistors()
         {
             uint portHandle = G_Api.InvalidPortHandle;
-            // Stays 0 if opening the interface or the query throws GApiErrorException.
+            // Stays 0, and nothing is stored, if opening the interface or the query throws
+            // GApiErrorException.
             uint returnVal = 0; ;
             G_Api.OpenInterface_CmdFlags openFlags = G_Api.OpenInterface_CmdFlags.CmdFlag_Exclusive
                                                      | G_Api.OpenInterface_CmdFlags.CmdFlag_WaitForAccess;
@@ -49,6 +50,7 @@ namespace HardwareExplorer
             {
                 G_Api.OpenInterface(openFlags, InterfaceInfo, out portHandle);
                 G_Resistors.GetNumberOfResistors(portHandle, out returnVal);
+                NumberOfResistors = returnVal;
             }
             catch (GApiErrorException)
             {
@@ -68,9 +70,9 @@ namespace HardwareExplorer
         public InterfaceResistors(Device dev, G_Api.InterfaceData interfaceData) : base(dev, interfaceData)
         {
             XElement xe = _configFileNode.Element_GetValue(_xmlName_NumberOfResistors);
-            // Storing the count here means later constructions read it from the file instead of
-            // opening the hardware.
-            if (xe == null) NumberOfResistors = GetNumberOfResistors();
+            // A count stored by the query means later constructions read it from the file instead
+            // of opening the hardware; after a failed query the next construction asks again.
+            if (xe == null) _numberOfResistors = GetNumberOfResistors();
             else _numberOfResistors = (uint)xe;
         }
 

@@ -519,26 +519,33 @@ namespace HardwareExplorer.Forms
             }
             finally
             {
-                if (hPort != G_Api.InvalidPortHandle)
+                // The interface is closed also when reading the firmware version throws.
+                try
                 {
-                    G_Common.GetFirmwareVersion(hPort, out FirmwareVersion);
-                    // The code is expected on line index 3. A shorter or empty reply counts as not
-                    // available.
-                    String[] parts = FirmwareVersion.Split('\n');
-                    if (parts.Length > 3 && parts[3].Length > 0)
+                    if (hPort != G_Api.InvalidPortHandle)
                     {
-                        FeatureCode = parts[3].Replace("code: ", "");
+                        G_Common.GetFirmwareVersion(hPort, out FirmwareVersion);
+                        // The code is expected on line index 3. A shorter or empty reply counts as
+                        // not available.
+                        String[] parts = FirmwareVersion.Split('\n');
+                        if (parts.Length > 3 && parts[3].Length > 0)
+                        {
+                            FeatureCode = parts[3].Replace("code: ", "");
+                        }
+                        else
+                        {
+                            FeatureCode = Resources.strNotAvailable;
+                        }
                     }
                     else
-                    {
+                    { 
                         FeatureCode = Resources.strNotAvailable;
                     }
                 }
-                else
-                { 
-                    FeatureCode = Resources.strNotAvailable;
+                finally
+                {
+                    G_Api.CloseInterface(hPort);
                 }
-                G_Api.CloseInterface(hPort);
             }
         }
 
