@@ -564,7 +564,7 @@ namespace HardwareExplorer
                 Mask        = mask;
                 CheckState  = checkState;
 
-                // convert to uint, byte0 first as in the uint constructor below
+                // convert to uint
                 byte[] temp32   = System.Net.IPAddress.Parse(ip).GetAddressBytes();
                 uint temp       = BitConverter.ToUInt32(temp32, 0);
                 IPAddress_UInt  = temp;

@@ -217,7 +217,8 @@ namespace HardwareExplorer
         /// <summary>
         /// Rescans first so the Available flags reflect the boards present now. It then deletes
         /// every unavailable interface from the config file and from memory, from the slaves up to
-        /// the hosts. Without the server there is no scan, so nothing is removed.
+        /// the hosts.
+        /// Without the server there is no scan, so nothing is removed.
         /// </summary>
         public static void RemoveDisconnectedDevices()
         {
@@ -376,9 +377,9 @@ namespace HardwareExplorer
                 return;
             }
 
-            // Makes up to three attempts, one second apart: nAttempts goes 0, 1, 2, and the error
-            // is shown on the third failure. Only Win32Exception and InvalidOperationException are
-            // retried; anything else propagates.
+            // Makes up to three attempts: nAttempts goes 0, 1, 2, and the error is shown on the
+            // third failure. Only Win32Exception and InvalidOperationException are retried;
+            // anything else propagates. A failed attempt waits one second before the next.
             while (true)
             {
                 try
@@ -1226,9 +1227,9 @@ namespace HardwareExplorer
         }
 
         /// <summary>
-        /// A missing file or folder gives an empty Interfaces root. Any other load failure first
-        /// moves the bad file aside, then starts from an empty root; if it cannot be moved, the
-        /// process ends.
+        /// A missing file gives an empty Interfaces root. Any other load failure first moves the
+        /// bad file aside, then starts from an empty root. A missing folder counts as a missing
+        /// file, and a file that cannot be moved aside ends the process.
         /// </summary>
         public static void LoadConfigFile()
         {

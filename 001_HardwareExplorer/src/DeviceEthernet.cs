@@ -70,7 +70,8 @@ namespace HardwareExplorer
                 Common.SetStatus(Resources.strStatusChangeIp);
                 // The first available interface carries the write. With none available the setter
                 // returns and keeps the stored value, and the finally block still clears the
-                // status. The finally block also closes the interface when the write fails.
+                // status.
+                // The finally block also closes the interface when the write fails.
                 try
                 {
                     if (InterfaceList.Count == 0)

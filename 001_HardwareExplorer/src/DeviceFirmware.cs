@@ -192,7 +192,7 @@ namespace HardwareExplorer
             finally
             {
                 // Data is queried only when a handle was obtained, while close is called in every
-                // case, also when the query throws.
+                // case.
                 try
                 {
                     if (portHandle != G_Api.InvalidPortHandle)

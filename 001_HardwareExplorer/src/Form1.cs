@@ -1119,8 +1119,7 @@ namespace HardwareExplorer
 
 		private void MainMenu_Tools_RefreshConfiguration_Click(object sender, System.EventArgs e)
 		{
-            // The button stays disabled while the reset and the temperature read run, and is
-            // enabled again also when they throw.
+            // The button stays disabled while the reset and the temperature read run.
             this.toolStripButton_RefreshConfiguration.Enabled = false;
             try
             {

@@ -40,8 +40,8 @@ namespace HardwareExplorer
         private uint GetNumberOfResistors()
         {
             uint portHandle = G_Api.InvalidPortHandle;
-            // Stays 0, and nothing is stored, if opening the interface or the query throws
-            // GApiErrorException.
+            // Stays 0 if opening the interface or the query throws GApiErrorException.
+            // Nothing is stored then, so the next construction asks again.
             uint returnVal = 0; ;
             G_Api.OpenInterface_CmdFlags openFlags = G_Api.OpenInterface_CmdFlags.CmdFlag_Exclusive
                                                      | G_Api.OpenInterface_CmdFlags.CmdFlag_WaitForAccess;
@@ -71,7 +71,7 @@ namespace HardwareExplorer
         {
             XElement xe = _configFileNode.Element_GetValue(_xmlName_NumberOfResistors);
             // A count stored by the query means later constructions read it from the file instead
-            // of opening the hardware; after a failed query the next construction asks again.
+            // of opening the hardware.
             if (xe == null) _numberOfResistors = GetNumberOfResistors();
             else _numberOfResistors = (uint)xe;
         }

@@ -525,8 +525,8 @@ namespace HardwareExplorer.Forms
                     if (hPort != G_Api.InvalidPortHandle)
                     {
                         G_Common.GetFirmwareVersion(hPort, out FirmwareVersion);
-                        // The code is expected on line index 3. A shorter or empty reply counts as
-                        // not available.
+                        // The code is expected on line index 3. A shorter or empty reply counts as not
+                        // available.
                         String[] parts = FirmwareVersion.Split('\n');
                         if (parts.Length > 3 && parts[3].Length > 0)
                         {
