@@ -6,7 +6,7 @@ set -e
 top=$(cd "$(dirname "$0")" && pwd)
 export G_API_DATA="${G_API_DATA:-$top/stubs/hardware.txt}"
 export G_API_INSTALL_DIR="${G_API_INSTALL_DIR:-$HOME/.g_api}"
-dotnet build "$top/001_HardwareExplorer/HardwareExplorer.csproj" -nologo -v q
+dotnet build "$top/HardwareExplorer/HardwareExplorer.csproj" -nologo -v q
 # A first start scans the stand-in's Ethernet devices on loopback and its COM3; Tools > Preferences
 # changes that.
 settings="$G_API_INSTALL_DIR/bin/g_settings.xml"
@@ -23,4 +23,4 @@ export G_API_SERVER="$top/stubs/build/G_Api_Server"
 "$G_API_SERVER" &
 # Tools > Restart G-API Service may have replaced the server started here by another process.
 trap 'pkill -xf "$G_API_SERVER" || true' EXIT
-mono "$top/001_HardwareExplorer/bin/Debug/net48/HardwareExplorer.exe"
+mono "$top/HardwareExplorer/bin/Debug/net48/HardwareExplorer.exe"
