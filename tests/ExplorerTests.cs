@@ -259,7 +259,7 @@ namespace Tests
                 dragon.GetDeviceData();
             });
             Assert.Equal(("3.2.0", "2026-05-12"), (dragon.FirmwareVersion, dragon.FirmwareDate));
-            Assert.Equal("Update Files (*.upd)|*.upd|All Files (*.*)|*.*", dragon.FlaherFileFilter);
+            Assert.Equal("Update Files (*.upd)|*.upd|All Files (*.*)|*.*", dragon.FlasherFileFilter);
 
             List<string> boxes = Ui.Answering(DialogResult.OK, () =>
             {

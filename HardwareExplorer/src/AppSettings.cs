@@ -258,11 +258,11 @@ namespace HardwareExplorer
             }
             else
             {
-                System.Xml.XmlElement retVal = node as System.Xml.XmlElement;
+                System.Xml.XmlElement element = node as System.Xml.XmlElement;
 
                 for (int i = 0; i < attributes.Length; i++)
                 {
-                    retVal.SetAttribute(attributes[i].name, attributes[i].value);
+                    element.SetAttribute(attributes[i].name, attributes[i].value);
                 }
             }
         }

@@ -97,11 +97,11 @@ namespace HardwareExplorer
         public static Boolean IsHardwareExplorerAlreadyRunning()
         {
             Process currentProcess = Process.GetCurrentProcess();
-            foreach (var hePid in Process.GetProcessesByName(currentProcess.ProcessName))
+            foreach (var heProcess in Process.GetProcessesByName(currentProcess.ProcessName))
             {
-                if (hePid.Id != currentProcess.Id)
+                if (heProcess.Id != currentProcess.Id)
                 {
-                    if (hePid.MainModule.FileName == currentProcess.MainModule.FileName)
+                    if (heProcess.MainModule.FileName == currentProcess.MainModule.FileName)
                         return true;
                 }
             }
@@ -339,8 +339,8 @@ namespace HardwareExplorer
         {
             Byte nAttempts = 0;
 
-            WindowsPrincipal pricipal = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-            if (!pricipal.IsInRole(WindowsBuiltInRole.Administrator))
+            WindowsPrincipal principal = new WindowsPrincipal(WindowsIdentity.GetCurrent());
+            if (!principal.IsInRole(WindowsBuiltInRole.Administrator))
             {
                 if (MessageBox.Show("In order to use this feature, you need to start this application as an administrator.\nDo you wish to restart now?",
                     "Error", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
@@ -827,7 +827,7 @@ namespace HardwareExplorer
                 SetStatus(Properties.Resources.strStatusUpdatingList);
                 LinkedList<G_Api.InterfaceData> slaveDevices = new LinkedList<G_Api.InterfaceData>();
 
-                #region Process Found Itnerfaces
+                #region Process Found Interfaces
 
                 // Non-slave entries are merged first so that each slave's host DeviceEthernet
                 // already exists when the slaves are processed below.

@@ -48,7 +48,7 @@ namespace HardwareExplorer
             Common.ConfigFile_Save();
         }
 
-        public XAttribute Attrribute_GetValue(string attributeName)
+        public XAttribute Attribute_GetValue(string attributeName)
         {
             // Returns the XAttribute itself, or null, not its string value.
             return _node.Attribute(attributeName);

@@ -70,7 +70,7 @@ namespace HardwareExplorer
         /// has no flasher filter.
         /// </summary>
         [Browsable(false)]
-        public string FlaherFileFilter { get; private set; }
+        public string FlasherFileFilter { get; private set; }
 
         [Browsable(false)]
         public Device HostDevice { get; private set; }
@@ -231,7 +231,7 @@ namespace HardwareExplorer
             #region Support FlashableResetable Features
 
             // Stays null for every type that has no flasher filter, which later leaves
-            // FlaherFileFilter null.
+            // FlasherFileFilter null.
             string flasherFileFilter = null;
             switch (interfaceData.HostInterfaceType)
             {
@@ -434,11 +434,11 @@ namespace HardwareExplorer
             {
                 // The type-specific filter comes first, so a file dialog opens on it, and the
                 // all-files entry is appended as the second choice.
-                FlaherFileFilter = flasherFileFilter + "|" + Properties.Resources.strFlasherFilterAll;
+                FlasherFileFilter = flasherFileFilter + "|" + Properties.Resources.strFlasherFilterAll;
             }
             else
             {
-                FlaherFileFilter = null;
+                FlasherFileFilter = null;
             }
 
             #endregion Support FlashableResetable Features

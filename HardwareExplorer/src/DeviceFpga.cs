@@ -142,16 +142,16 @@ namespace HardwareExplorer
 
                 // read FPGA design version
                 UInt32 value;
-                UInt32 value2;
-                G_Lvds.FrameGrabber_Deserializer deserializerBorad = G_Lvds.FrameGrabber_Deserializer.Undefined;
+                UInt32 hardwareVersion;
+                G_Lvds.FrameGrabber_Deserializer deserializerBoard = G_Lvds.FrameGrabber_Deserializer.Undefined;
                 G_Lvds.LockState lockState;
                 // All outputs come from this one call, so an error leaves both versions at not
                 // available.
-                G_Lvds.FrameGrabber1_GetHardwareInfo(portHandle, out value, out value2, out deserializerBorad, out lockState);
+                G_Lvds.FrameGrabber1_GetHardwareInfo(portHandle, out value, out hardwareVersion, out deserializerBoard, out lockState);
                 VhdlDesignVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)value / 100f));
                 // Uses the same hundredths scale as the design version.
-                HardwareVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)value2 / 100f));
-                DeserializerBoard = deserializerBorad;
+                HardwareVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)hardwareVersion / 100f));
+                DeserializerBoard = deserializerBoard;
             }
             catch (GApiErrorException)
             {

@@ -12,8 +12,6 @@ namespace HardwareExplorer
     /// </summary>
     public class EnumDescConverter : EnumConverter
     {
-        protected Type myVal { get; set; }
-
         /// <summary>
         /// The first DescriptionAttribute wins. A member without one is shown by its name.
         /// </summary>
@@ -63,8 +61,7 @@ namespace HardwareExplorer
         public EnumDescConverter(Type type)
             : base(type)
         {
-            // The name and description lookups below all use this stored type.
-            myVal = type;
+            // The name and description lookups below all use the EnumType stored by the base.
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
@@ -79,7 +76,7 @@ namespace HardwareExplorer
             string stringValue = (value as string);
             if (stringValue != null && destinationType == typeof(string))
             {
-                return GetEnumDescription(myVal, stringValue);
+                return GetEnumDescription(EnumType, stringValue);
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }
@@ -89,7 +86,7 @@ namespace HardwareExplorer
             string s = (value as string);
             if (s != null)
             {
-                return GetEnumValue(myVal, s);
+                return GetEnumValue(EnumType, s);
             }
             // An enum value passed in comes back as its description text, not as an enum.
             Enum e = (value as Enum);
@@ -107,7 +104,7 @@ namespace HardwareExplorer
         /// </summary>
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            FieldInfo[] fi = myVal.GetFields();
+            FieldInfo[] fi = EnumType.GetFields();
 
             ArrayList objList = new ArrayList(fi.Length);
             foreach (FieldInfo field in fi)

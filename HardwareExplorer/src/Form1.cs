@@ -190,11 +190,11 @@ namespace HardwareExplorer
 				intfNode.ContextMenuStrip = this.contextMenuInterface;
 				currentNode.Nodes.Add(intfNode);
 			}
-			foreach (Device slaveDftDevice in dev.SlaveDeviceList)
+			foreach (Device slaveDevice in dev.SlaveDeviceList)
 			{
 				// Recurses so slave devices nest under their master, as deep as the slave lists
 				// go.
-				AddDeviceNode(slaveDftDevice, devNode);
+				AddDeviceNode(slaveDevice, devNode);
 			}
 		}
 
@@ -983,7 +983,7 @@ namespace HardwareExplorer
 		}
 		#region TreeView + ListView events
 		/// <summary>
-		/// To get the treeview seelction to sync with the right click menu
+		/// To get the treeview selection to sync with the right click menu
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>

@@ -270,7 +270,7 @@ namespace HardwareExplorer
             }
 
             // interface name
-            var interfaceName = this._configFileNode.Attrribute_GetValue(_xmlAttribName_Name);
+            var interfaceName = this._configFileNode.Attribute_GetValue(_xmlAttribName_Name);
             // A missing or empty name attribute falls back to a generated default name.
             if (interfaceName != null)
             {

@@ -50,7 +50,7 @@ namespace HardwareExplorer
                 G_Api.OpenInterface(openFlags, InterfaceInfo, out portHandle);
                 G_Lvds.Common_SerDes_Get(portHandle, out serDesName);
                 SerDes = serDesName;
-                uint pixelClock;
+                uint hardwareVersion;
                 uint fpgaVersion;
                 FrameGrabber_Deserializer sourceDevice;
                 LockState lockState;
@@ -58,7 +58,7 @@ namespace HardwareExplorer
                 if (G_Lvds.IsGrabber(portHandle))
                 {
                     LvdsType = "Grabber";
-                    FrameGrabber1_GetHardwareInfo(portHandle, out fpgaVersion, out pixelClock, out sourceDevice,
+                    FrameGrabber1_GetHardwareInfo(portHandle, out fpgaVersion, out hardwareVersion, out sourceDevice,
                         out lockState);
                     // The FPGA version comes in hundredths, so 123 is shown as "1.23".
                     // InvariantCulture keeps "." as the separator on every locale.

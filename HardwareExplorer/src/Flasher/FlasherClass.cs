@@ -16,7 +16,7 @@ namespace HardwareExplorer.Flasher
         public void Flash(Device dev)
         {
             OpenFileDialog fileDlg = new OpenFileDialog();
-            fileDlg.Filter = dev.FlaherFileFilter;
+            fileDlg.Filter = dev.FlasherFileFilter;
             if (fileDlg.ShowDialog() != DialogResult.OK)
             {
                 return;

@@ -497,7 +497,7 @@ namespace HardwareExplorer.Forms
         {
             uint hPort = G_Api.InvalidPortHandle;
             Interface iface = null;
-            String FirmwareVersion;
+            String firmwareVersion;
             // A device with no interface has nothing to open.
             if (dev.InterfaceList.Count == 0)
             {
@@ -524,10 +524,10 @@ namespace HardwareExplorer.Forms
                 {
                     if (hPort != G_Api.InvalidPortHandle)
                     {
-                        G_Common.GetFirmwareVersion(hPort, out FirmwareVersion);
+                        G_Common.GetFirmwareVersion(hPort, out firmwareVersion);
                         // The code is expected on line index 3. A shorter or empty reply counts as not
                         // available.
-                        String[] parts = FirmwareVersion.Split('\n');
+                        String[] parts = firmwareVersion.Split('\n');
                         if (parts.Length > 3 && parts[3].Length > 0)
                         {
                             FeatureCode = parts[3].Replace("code: ", "");
