@@ -25,9 +25,7 @@ namespace GApiWrapper
             // For all interface data objects ...
             if (0 < numberOfInterfaces)
             {
-                // ptr sits 2 bytes into the record, so each offset in the code is the record
-                // offset minus 2. For example, ptr + 2 is offset 4.
-                var ptr = (byte*)interfaceData + 2;
+                var ptr = (byte*)interfaceData;
 
                 // The count is decremented after each pass, so exactly numberOfInterfaces records
                 // are read. Record k starts 40 * k bytes after the first.
@@ -37,19 +35,19 @@ namespace GApiWrapper
                     InterfaceData nextData = new InterfaceData();
 
                     // Transfer all members
-                    nextData.InterfaceType = (InterfaceType)(*(ptr - 2));
-                    nextData.ControllerNumber = (*(ptr - 1));
-                    nextData.InterfaceNumber = (*ptr);
-                    nextData.HostCommunicationType = (HostCommunicationType)(*(ptr + 1));
-                    nextData.HostInterfaceType = (HostInterfaceType)(*(Int32*)(ptr + 2));
-                    nextData.Serial = (*(UInt32*)(ptr + 6));
-                    nextData.DeviceIndex = (*(UInt32*)(ptr + 10));
-                    nextData.IpAddress = (*(UInt32*)(ptr + 14));
-                    nextData.TcpPort = (*(UInt16*)(ptr + 18));
-                    nextData.PortNumber = (*(byte*)(ptr + 20));
-                    nextData.SubNetMask = (*(UInt32*)(ptr + 22));
-                    nextData.HostSerial = (*(UInt32*)(ptr + 26));
-                    nextData.DefaultGateway = (*(UInt32*)(ptr + 30));
+                    nextData.InterfaceType = (InterfaceType)(*ptr);
+                    nextData.ControllerNumber = *(ptr + 1);
+                    nextData.InterfaceNumber = *(ptr + 2);
+                    nextData.HostCommunicationType = (HostCommunicationType)(*(ptr + 3));
+                    nextData.HostInterfaceType = (HostInterfaceType)(*(Int32*)(ptr + 4));
+                    nextData.Serial = *(UInt32*)(ptr + 8);
+                    nextData.DeviceIndex = *(UInt32*)(ptr + 12);
+                    nextData.IpAddress = *(UInt32*)(ptr + 16);
+                    nextData.TcpPort = *(UInt16*)(ptr + 20);
+                    nextData.PortNumber = *(ptr + 22);
+                    nextData.SubNetMask = *(UInt32*)(ptr + 24);
+                    nextData.HostSerial = *(UInt32*)(ptr + 28);
+                    nextData.DefaultGateway = *(UInt32*)(ptr + 32);
 
                     // Add object to list
                     interfaceList.Add(nextData);
@@ -71,8 +69,8 @@ namespace GApiWrapper
             byte* nativeBytes = (byte*)nativeInterfaceInfo;
 
             *(Int32*)(nativeBytes + 0) = (Int32)managedInterfaceInfo.HostInterfaceType;
-            *(byte*)(nativeBytes + 4) = managedInterfaceInfo.ControllerNumber;
-            *(byte*)(nativeBytes + 5) = managedInterfaceInfo.InterfaceNumber;
+            *(nativeBytes + 4) = managedInterfaceInfo.ControllerNumber;
+            *(nativeBytes + 5) = managedInterfaceInfo.InterfaceNumber;
             // Flags are cut to 16 bits, so only values up to 0xffff reach the native side.
             UInt16 flags = (UInt16)managedInterfaceInfo.Flags;
             *(UInt16*)(nativeBytes + 6) = flags;
@@ -83,23 +81,23 @@ namespace GApiWrapper
             // without USB_OVER_ETHERNET. In that layout offset 8 holds the port, 10 and 11 are
             // zero, and 12 holds the address. The USB over Ethernet layout shifts these by 4 to
             // fit the card number at offset 8.
-            if (hostInterfaceType == HostInterfaceType.Ethernet || ((flags & 0x0004) != 0 && (flags & 0x0002) == 0))
+            if (hostInterfaceType == HostInterfaceType.Ethernet || ((flags & (int)InterfaceInfo_Flags.ETHERNET) != 0 && (flags & (int)InterfaceInfo_Flags.USB_OVER_ETHERNET) == 0))
             {
                 // Ethernet: TCP port and IP address
-                *(UInt16*)(nativeBytes + 6) = (UInt16)(flags | 0x0001);
-                *(UInt16*)(nativeBytes + 8) = (UInt16)managedInterfaceInfo.TcpPort;
-                *(SByte*)(nativeBytes + 10) = (SByte)0;
-                *(SByte*)(nativeBytes + 11) = (SByte)0;
+                *(UInt16*)(nativeBytes + 6) = (UInt16)(flags | (int)InterfaceInfo_Flags.IP_ADDRESS_IN_BYTES);
+                *(UInt16*)(nativeBytes + 8) = managedInterfaceInfo.TcpPort;
+                *(nativeBytes + 10) = 0;
+                *(nativeBytes + 11) = 0;
                 *(Int32*)(nativeBytes + 12) = (Int32)managedInterfaceInfo.IpAddress;
             }
-            else if ((flags & 0x0002) != 0)
+            else if ((flags & (int)InterfaceInfo_Flags.USB_OVER_ETHERNET) != 0)
             {
                 // USB over Ethernet: card number, TCP port and IP address
-                *(UInt16*)(nativeBytes + 6) = (UInt16)(flags | 0x0001);
+                *(UInt16*)(nativeBytes + 6) = (UInt16)(flags | (int)InterfaceInfo_Flags.IP_ADDRESS_IN_BYTES);
                 *(Int32*)(nativeBytes + 8) = (Int32)managedInterfaceInfo.CardNumber;
-                *(UInt16*)(nativeBytes + 12) = (UInt16)managedInterfaceInfo.TcpPort;
-                *(SByte*)(nativeBytes + 14) = (SByte)0;
-                *(SByte*)(nativeBytes + 15) = (SByte)0;
+                *(UInt16*)(nativeBytes + 12) = managedInterfaceInfo.TcpPort;
+                *(nativeBytes + 14) = 0;
+                *(nativeBytes + 15) = 0;
                 *(Int32*)(nativeBytes + 16) = (Int32)managedInterfaceInfo.IpAddress;
             }
             else
@@ -110,7 +108,7 @@ namespace GApiWrapper
                 {
                     case HostInterfaceType.APIX2_ADK__TX:
                     case HostInterfaceType.APIX2_ADK__RX:
-                        *(byte*)(nativeBytes + 8) = managedInterfaceInfo.PortNumber;
+                        *(nativeBytes + 8) = managedInterfaceInfo.PortNumber;
                         break;
                     default:
                         *(Int32*)(nativeBytes + 8) = (Int32)managedInterfaceInfo.CardNumber;
@@ -128,16 +126,16 @@ namespace GApiWrapper
         {
             switch (apiLinkSpeed)
             {
-                case 1:
+                case (byte)Pcie_LinkSpeed.PCIE__LINK_SPEED__2_5_GBIT:
                     number = 2.5f;
                     return;
-                case 2:
+                case (byte)Pcie_LinkSpeed.PCIE__LINK_SPEED__5_GBIT:
                     number = 5.0f;
                     return;
-                case 3:
+                case (byte)Pcie_LinkSpeed.PCIE__LINK_SPEED__8_GBIT:
                     number = 8.0f;
                     return;
-                case 4:
+                case (byte)Pcie_LinkSpeed.PCIE__LINK_SPEED__16_GBIT:
                     number = 16.0f;
                     return;
                 default:

@@ -12,7 +12,6 @@ namespace GApiWrapper
         {
             UInt32 apiRetVal = Module1.G_Common_InitInterface(portHandle);
             Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
-            return;
         }
 
         /// <summary>

@@ -28,7 +28,6 @@ namespace GApiWrapper
         {
             UInt32 apiRetVal = Module1.G_Flasher_ResetController(portHandle, (byte)mode, checkForSuccess ? (byte)1 : (byte)0);
             Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
-            return;
         }
 
         /// <summary>

@@ -565,13 +565,8 @@ namespace HardwareExplorer
                 CheckState  = checkState;
 
                 // convert to uint
-                byte[] temp32   = System.Net.IPAddress.Parse(ip).GetAddressBytes();
-                uint temp       = BitConverter.ToUInt32(temp32, 0);
-                IPAddress_UInt  = temp;
-
-                temp32          = System.Net.IPAddress.Parse(mask).GetAddressBytes();
-                temp            = BitConverter.ToUInt32(temp32, 0);
-                Mask_UInt       = temp;
+                IPAddress_UInt  = BitConverter.ToUInt32(System.Net.IPAddress.Parse(ip).GetAddressBytes(), 0);
+                Mask_UInt       = BitConverter.ToUInt32(System.Net.IPAddress.Parse(mask).GetAddressBytes(), 0);
             }
 
             public NetworkAdapter(uint ip, uint mask, bool checkState)

@@ -59,9 +59,7 @@ namespace HardwareExplorer
             {
                 try
                 {
-                    DateTime creationDate = File.GetCreationTime(Application.ExecutablePath);
-                    int year = creationDate.Year;
-                    return year.ToString();
+                    return File.GetCreationTime(Application.ExecutablePath).Year.ToString();
                 }
                 catch (Exception)
                 {
@@ -581,10 +579,10 @@ namespace HardwareExplorer
                 currentInterfaceData.HostInterfaceType = (G_Api.HostInterfaceType)(xElem != null ? (uint)xElem : (uint)G_Api.HostInterfaceType.DeviceType_Unknown);
 
                 xElem = iFaceNode.Element(XmlName_Serial);
-                currentInterfaceData.Serial = (uint)(xElem != null ? (uint)xElem : 0u);
+                currentInterfaceData.Serial = xElem != null ? (uint)xElem : 0u;
 
                 xElem = iFaceNode.Element(XmlName_DeviceIndex);
-                currentInterfaceData.DeviceIndex = (uint)(xElem != null ? (uint)xElem : 0u);
+                currentInterfaceData.DeviceIndex = xElem != null ? (uint)xElem : 0u;
 
                 switch (currentInterfaceData.HostCommunicationType)
                 {
@@ -593,10 +591,10 @@ namespace HardwareExplorer
                     case G_Api.HostCommunicationType.HostCommType_Ethernet_Slave:
                         //IP_uint
                         xElem = iFaceNode.Element(XmlName_IpAddress);
-                        currentInterfaceData.IpAddress = (uint)(xElem != null ? (uint)xElem : 0u);
+                        currentInterfaceData.IpAddress = xElem != null ? (uint)xElem : 0u;
                         //SubnetMask
                         xElem = iFaceNode.Element(XmlName_SubNetMask);
-                        currentInterfaceData.SubNetMask = (uint)(xElem != null ? (uint)xElem : 0u);
+                        currentInterfaceData.SubNetMask = xElem != null ? (uint)xElem : 0u;
                         //Port
                         xElem = iFaceNode.Element(XmlName_TcpPort);
                         currentInterfaceData.TcpPort = (UInt16)(xElem != null ? (uint)xElem : 0u);
@@ -604,7 +602,7 @@ namespace HardwareExplorer
                         if (currentInterfaceData.HostCommunicationType == G_Api.HostCommunicationType.HostCommType_Ethernet_Slave)
                         {
                             xElem = iFaceNode.Element(XmlName_HostSerial);
-                            currentInterfaceData.HostSerial = (uint)(xElem != null ? (uint)xElem : 0u);
+                            currentInterfaceData.HostSerial = xElem != null ? (uint)xElem : 0u;
 
                             // Slave entries are deferred until every host device has been built.
                             // This continue moves on to the next Interface node, not just out of
@@ -776,7 +774,7 @@ namespace HardwareExplorer
                                 if (ifaceData1.HostCommunicationType != G_Api.HostCommunicationType.HostCommType_Ethernet || ifaceData2.HostCommunicationType != G_Api.HostCommunicationType.HostCommType_Ethernet)
                                     continue;
 
-                                IPAddress conflictedIP = new IPAddress((long)ifaceData1.IpAddress);
+                                IPAddress conflictedIP = new IPAddress(ifaceData1.IpAddress);
                                 throw new GApiErrorException("IP Address Conflict for IP " + conflictedIP.ToString());
                             }
                         }

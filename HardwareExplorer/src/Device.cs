@@ -127,7 +127,7 @@ namespace HardwareExplorer
             {
                 G_Api.HostCommunicationType hostCommTypeOld = _hostCommType;
                 _hostCommType = value;
-                if (hostCommTypeOld != 0)            // if it is the first time, just set it, don't rebuild everything
+                if (hostCommTypeOld != G_Api.HostCommunicationType.UNKNOWN)            // if it is the first time, just set it, don't rebuild everything
                 {
                     // Init assigns this property before SerialNumber. On a re-init this rebuild
                     // uses the previous serial, and the BuildDeviceId call at the end of Init

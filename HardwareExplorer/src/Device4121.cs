@@ -75,11 +75,11 @@ namespace HardwareExplorer
                 G_Lvds.Common_Property_GetById(portHandle, G_Lvds.Common_PropertyId.FirmwareVersion, out value);
                 // The raw value is in hundredths. For example, 123 gives "1.23", and invariant
                 // culture keeps the dot as separator.
-                VhdlDesignVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)value / 100f));
+                VhdlDesignVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", value / 100f);
 
                 // read hardware version
                 G_Lvds.Common_Property_GetById(portHandle, G_Lvds.Common_PropertyId.HardwareVersion, out value);
-                HardwareVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)value / 100f));
+                HardwareVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", value / 100f);
 
                 G_Lvds.Common_Property_GetById(portHandle, G_Lvds.Common_PropertyId.HardwareSerialNumber, out value);
                 // The base query reuses the handle opened here instead of opening the interface

@@ -78,7 +78,7 @@ namespace HardwareExplorer
             UInt32 value;
             G_Api.Fpga_ReadVhdlDesignVersion(portHandle, out value);
             // The raw value is in hundredths. For example, 205 gives "2.05".
-            VhdlDesignVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)value / 100f));
+            VhdlDesignVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", value / 100f);
         }
     }
 
@@ -148,9 +148,9 @@ namespace HardwareExplorer
                 // All outputs come from this one call, so an error leaves both versions at not
                 // available.
                 G_Lvds.FrameGrabber1_GetHardwareInfo(portHandle, out value, out hardwareVersion, out deserializerBoard, out lockState);
-                VhdlDesignVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)value / 100f));
+                VhdlDesignVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", value / 100f);
                 // Uses the same hundredths scale as the design version.
-                HardwareVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", ((float)hardwareVersion / 100f));
+                HardwareVersion = String.Format(CultureInfo.InvariantCulture, "{0:F}", hardwareVersion / 100f);
                 DeserializerBoard = deserializerBoard;
             }
             catch (GApiErrorException)

@@ -50,7 +50,7 @@ namespace HardwareExplorer
             get
             {
                 _interfaceInfo.HostInterfaceType = _deviceRef.DeviceType;
-                _interfaceInfo.Flags = 0;
+                _interfaceInfo.Flags = G_Api.InterfaceInfo_Flags.NONE;
                 if (_deviceRef.HostCommunicationType == G_Api.HostCommunicationType.Ethernet)
                 {
                     _interfaceInfo.Flags |= G_Api.InterfaceInfo_Flags.EthernetParameters;
@@ -345,7 +345,7 @@ namespace HardwareExplorer
             _configFileNode.Attribute_Change(_xmlAttribName_Id, this.InterfaceId);
             _configFileNode.Element_Set(Common.XmlName_DeviceType, (byte)(device.DeviceType));
             _configFileNode.Element_Set(Common.XmlName_DeviceIndex, (byte)(device.DeviceIndex));
-            _configFileNode.Element_Set(Common.XmlName_Serial, (UInt32)(device.SerialNumber));
+            _configFileNode.Element_Set(Common.XmlName_Serial, device.SerialNumber);
             _configFileNode.Element_Set(Common.XmlName_HostCommType, (byte)device.HostCommunicationType);
             switch (device.HostCommunicationType)
             {
@@ -358,7 +358,7 @@ namespace HardwareExplorer
                     if (device.HostDevice != null)
                     {
                         devEth = (DeviceEthernet)device.HostDevice;
-                        _configFileNode.Element_Set(Common.XmlName_HostSerial, (UInt32)devEth.SerialNumber);
+                        _configFileNode.Element_Set(Common.XmlName_HostSerial, devEth.SerialNumber);
                     }
                     else
                     {

@@ -70,9 +70,9 @@ namespace HardwareExplorer
                 if (G_Lvds.IsGenerator(portHandle))
                 {
                     LvdsType = "Generator";
-                    FrameGenerator_GetHardwareInfo_Rsp getHwInfoRsp = new FrameGenerator_GetHardwareInfo_Rsp();
+                    FrameGenerator_GetHardwareInfo_Rsp getHwInfoRsp;
                     FrameGenerator_GetHardwareInfo(portHandle, out getHwInfoRsp);
-                    VhdlDesignVersion = (getHwInfoRsp.FpgaVersion / (float) 100).ToString("F", CultureInfo.InvariantCulture);
+                    VhdlDesignVersion = (getHwInfoRsp.FpgaVersion / 100f).ToString("F", CultureInfo.InvariantCulture);
                 }
             }
             catch (GApiErrorException)

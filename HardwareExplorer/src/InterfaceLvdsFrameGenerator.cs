@@ -78,11 +78,11 @@ namespace HardwareExplorer
             try
             {
                 G_Api.OpenInterface(openFlags, InterfaceInfo, out portHandle);
-                G_Lvds.FrameGenerator_GetHardwareInfo_Rsp getHwInfoRsp = new G_Lvds.FrameGenerator_GetHardwareInfo_Rsp();
+                G_Lvds.FrameGenerator_GetHardwareInfo_Rsp getHwInfoRsp;
                 G_Lvds.FrameGenerator_GetHardwareInfo(portHandle, out getHwInfoRsp);
                 // Same hundredths-to-text conversion as the base class. For example, 205 becomes
                 // "2.05".
-                VhdlDesignVersion = (getHwInfoRsp.FpgaVersion / (float)100).ToString("F", CultureInfo.InvariantCulture);
+                VhdlDesignVersion = (getHwInfoRsp.FpgaVersion / 100f).ToString("F", CultureInfo.InvariantCulture);
                 PixelClock = getHwInfoRsp.PixelClockFrequency;
                 H_BlankWidth = getHwInfoRsp.H_BlankWidth;
                 H_FrontPorch = getHwInfoRsp.H_FrontPorch;
