@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The explorer's jobs, through Common and Form1 as Program starts them, against the stand-ins.
+    /// The explorer's features, through Common and Form1 as Program starts them, against the stand-ins.
     /// </summary>
     public class ExplorerTests
     {
@@ -62,7 +62,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_Start_ScansMergesSavesAndShowsEveryDevice()
+        public void Start_ScansMergesSavesAndShowsEveryDevice()
         {
             Ui.Run(() =>
             {
@@ -90,7 +90,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_DeviceProperties_ShowWhatEachDeviceClassReads()
+        public void DeviceProperties_ShowWhatEachDeviceClassReads()
         {
             Ui.Run(() =>
             {
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_InterfaceProperties_LandInTheConfigFileAndAreReadBackAtTheNextStart()
+        public void InterfaceProperties_LandInTheConfigFileAndAreReadBackAtTheNextStart()
         {
             Ui.Run(() =>
             {
@@ -160,7 +160,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_ConfigurationInfo_SavesNameAndDescriptionAndShowsThePackages()
+        public void ConfigurationInfo_SavesNameAndDescriptionAndShowsThePackages()
         {
             Ui.Run(() =>
             {
@@ -174,7 +174,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_EthernetDevice_NewAddressesAreWrittenToTheDeviceThenStored()
+        public void EthernetDevice_NewAddressesAreWrittenToTheDeviceThenStored()
         {
             DeviceEthernet device = null;
             List<string> boxes = Ui.Answering(DialogResult.OK, () =>
@@ -202,7 +202,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_UseDedicatedFirmware_IsSavedWhileThePackagesMatchAndRefusedOtherwise()
+        public void UseDedicatedFirmware_IsSavedWhileThePackagesMatchAndRefusedOtherwise()
         {
             DeviceFirmware device = (DeviceFirmware)Dev(1001);
             Ui.Run(() => device.UseDedicatedFirmware = true);
@@ -225,7 +225,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_InterfaceMenu_SelfTestAndResetInterface_AndResetIsOffForFpgaAndApix()
+        public void InterfaceMenu_SelfTestAndResetInterface_AndResetIsOffForFpgaAndApix()
         {
             Interface can = Itf(1001, G_Api.InterfaceType.CAN);
             List<string> boxes = Ui.Answering(DialogResult.OK, () =>
@@ -248,7 +248,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_DeviceMenu_FlashResetAndFeatureCode()
+        public void DeviceMenu_FlashResetAndFeatureCode()
         {
             Device4121 dragon = (Device4121)Dev(3001);
             string update = Path.Combine(Ui.InstallDir, "dragon.upd");
@@ -288,7 +288,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_File_SaveExportsAndOpenImportsAndReloadsTheConfiguration()
+        public void File_SaveExportsAndOpenImportsAndReloadsTheConfiguration()
         {
             string exported = Path.Combine(Ui.InstallDir, "export.gcf");
             Ui.Run(() => Common.ConfigInfo.Name = "Exported");
@@ -302,7 +302,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_Tools_RefreshRemoveDisconnectedAndPreferences()
+        public void Tools_RefreshRemoveDisconnectedAndPreferences()
         {
             Ui.Run(() =>
             {
@@ -345,7 +345,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_Tools_RestartGApiServiceReplacesTheServer_AndWithoutOneNoDeviceIsRemoved()
+        public void Tools_RestartGApiServiceReplacesTheServer_AndWithoutOneNoDeviceIsRemoved()
         {
             Func<Process> server = () => Assert.Single(Process.GetProcessesByName("G_Api_Server"));
             int before = server().Id;
@@ -372,7 +372,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_Help_SupportedDevicesAndAbout()
+        public void Help_SupportedDevicesAndAbout()
         {
             Ui.Run(() =>
             {
@@ -384,7 +384,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_ToolbarToggles_HideDisconnectedDoNotScanAndTemperature()
+        public void ToolbarToggles_HideDisconnectedDoNotScanAndTemperature()
         {
             Ui.Run(() =>
             {

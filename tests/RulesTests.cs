@@ -14,7 +14,7 @@ using static Tests.ExplorerTests;
 namespace Tests
 {
     /// <summary>
-    /// The rules the explorer's jobs rest on: settings, names, the merge of scan and config file,
+    /// The rules the explorer's features rest on: settings, names, the merge of scan and config file,
     /// the displayed texts, feature code bits, application settings and the flasher.
     /// </summary>
     public class RulesTests
