@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The explorer's features, through Common and Form1 as Program starts them, against the stand-ins.
+    /// The explorer's features, through Common and MainForm as Program starts them, against the stand-ins.
     /// </summary>
     public class ExplorerTests
     {

@@ -157,9 +157,9 @@ namespace GApiWrapper
             if (portHandle != InvalidPortHandle)
             {
                 // Close interface
-                UInt32 apiRetVal = Module1.G_CloseInterface(portHandle);
+                UInt32 apiRetVal = NativeMethods.G_CloseInterface(portHandle);
 
-                Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+                NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             }
         }
 
@@ -170,8 +170,8 @@ namespace GApiWrapper
         {
             G_InterfaceInfo_t nativeInfo = new G_InterfaceInfo_t();
             Interface_TranslateInterfaceInfo_Managed2Native(interfaceInfo, &nativeInfo);
-            UInt32 apiRetVal = Module1.G_OpenInterface((UInt32)cmdFlags, &nativeInfo, out portHandle);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_OpenInterface((UInt32)cmdFlags, &nativeInfo, out portHandle);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
         }
 
         private const int MaxNumberOfInterfaces = 256;
@@ -183,18 +183,18 @@ namespace GApiWrapper
             G_InterfaceData_t* interfaceData = stackalloc G_InterfaceData_t[MaxNumberOfInterfaces];
             UInt32 number;
             UInt32 apiRetVal = nativeList(interfaceData, MaxNumberOfInterfaces, out number);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
             Interface_TranslateInterfaceData(interfaceData, number, out interfaceList);
         }
 
         unsafe public static void Interface_GetInterfaceList_PciPxi(ref List<InterfaceData> interfaceList)
         {
-            Interface_GetInterfaceList(Module1.G_Interface_GetInterfaceList_PciPxi, ref interfaceList);
+            Interface_GetInterfaceList(NativeMethods.G_Interface_GetInterfaceList_PciPxi, ref interfaceList);
         }
 
         unsafe public static void Interface_GetInterfaceList_Usb(ref List<InterfaceData> interfaceList)
         {
-            Interface_GetInterfaceList(Module1.G_Interface_GetInterfaceList_Usb, ref interfaceList);
+            Interface_GetInterfaceList(NativeMethods.G_Interface_GetInterfaceList_Usb, ref interfaceList);
         }
 
         /// <summary>
@@ -203,48 +203,48 @@ namespace GApiWrapper
         /// </summary>
         unsafe public static void Interface_GetInterfaceList_Ethernet(ref List<InterfaceData> interfaceList)
         {
-            Interface_GetInterfaceList(Module1.G_Interface_GetInterfaceList_Ethernet, ref interfaceList);
+            Interface_GetInterfaceList(NativeMethods.G_Interface_GetInterfaceList_Ethernet, ref interfaceList);
         }
 
         unsafe public static void Interface_GetInterfaceList_Serial(List<byte> comPorts, ref List<InterfaceData> interfaceList)
         {
             byte[] ports = comPorts.ToArray();
             Interface_GetInterfaceList((G_InterfaceData_t* interfaceData, UInt32 maxNumber, out UInt32 number) =>
-                Module1.G_Interface_GetInterfaceList_Serial(ports, (UInt32)ports.Length, interfaceData, maxNumber, out number), ref interfaceList);
+                NativeMethods.G_Interface_GetInterfaceList_Serial(ports, (UInt32)ports.Length, interfaceData, maxNumber, out number), ref interfaceList);
         }
 
         public static void Interface_GetSerialNumber(UInt32 portHandle, ref UInt32 serialNumber)
         {
-            UInt32 apiRetVal = Module1.G_Interface_GetSerialNumber(portHandle, out serialNumber);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Interface_GetSerialNumber(portHandle, out serialNumber);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
         public static void InterfaceConfig_GetInstallDir(out String installDir)
         {
             StringBuilder path = new StringBuilder(1024);
-            UInt32 apiRetVal = Module1.G_InterfaceConfig_GetInstallDir(path, (UInt32)path.Capacity);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_InterfaceConfig_GetInstallDir(path, (UInt32)path.Capacity);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
             installDir = path.ToString();
         }
 
         public static void InterfaceConfig_GetConfigFilePath(ref String configFilePath)
         {
             StringBuilder path = new StringBuilder(1024);
-            UInt32 apiRetVal = Module1.G_InterfaceConfig_GetConfigFilePath(path, (UInt32)path.Capacity);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_InterfaceConfig_GetConfigFilePath(path, (UInt32)path.Capacity);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
             configFilePath = path.ToString();
         }
 
         public static void GetFirmwarePackageVersion_Tested(out UInt32 major, out UInt32 minor, out UInt32 build)
         {
-            UInt32 apiRetVal = Module1.G_GetFirmwarePackageVersion_Tested(out major, out minor, out build);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_GetFirmwarePackageVersion_Tested(out major, out minor, out build);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
         }
 
         public static void GetFirmwarePackageVersion_Installed(out UInt32 major, out UInt32 minor, out UInt32 build)
         {
-            UInt32 apiRetVal = Module1.G_GetFirmwarePackageVersion_Installed(out major, out minor, out build);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_GetFirmwarePackageVersion_Installed(out major, out minor, out build);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
         }
 
         /// <summary>
@@ -255,8 +255,8 @@ namespace GApiWrapper
             UInt32[] ipAddresses = new UInt32[MaxNumberOfInterfaces];
             UInt32[] subNetMasks = new UInt32[MaxNumberOfInterfaces];
             UInt32 number;
-            UInt32 apiRetVal = Module1.G_Ethernet_GetNetworkAdapterInfo(ipAddresses, subNetMasks, MaxNumberOfInterfaces, out number);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Ethernet_GetNetworkAdapterInfo(ipAddresses, subNetMasks, MaxNumberOfInterfaces, out number);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
             adapters = new List<Ethernet_AdapterInfo>((int)number);
             for (int i = 0; i < number; i++)
             {
@@ -268,24 +268,24 @@ namespace GApiWrapper
         {
             byte[] ports = new byte[MaxNumberOfInterfaces];
             UInt32 number;
-            UInt32 apiRetVal = Module1.G_Serial_GetComPorts(ports, MaxNumberOfInterfaces, out number);
-            Module1.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Serial_GetComPorts(ports, MaxNumberOfInterfaces, out number);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(InvalidPortHandle, apiRetVal);
             comPorts = new List<byte>(ports).GetRange(0, (int)number);
         }
 
         public static void PcieDma_GetBusData(UInt32 portHandle, ref PcieDma_GetBusData_Rsp busData)
         {
             byte capabilitySpeed, statusSpeed;
-            UInt32 apiRetVal = Module1.G_PcieDma_GetBusData(portHandle, out capabilitySpeed, out busData.LinkCapability_Lanes, out statusSpeed, out busData.LinkStatus_Lanes);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_PcieDma_GetBusData(portHandle, out capabilitySpeed, out busData.LinkCapability_Lanes, out statusSpeed, out busData.LinkStatus_Lanes);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             PcieDma_TranslateLinkSpeed(capabilitySpeed, out busData.LinkCapability_Speed);
             PcieDma_TranslateLinkSpeed(statusSpeed, out busData.LinkStatus_Speed);
         }
 
         public static void Fpga_ReadVhdlDesignVersion(UInt32 portHandle, out UInt32 version)
         {
-            UInt32 apiRetVal = Module1.G_Fpga_ReadVhdlDesignVersion(portHandle, out version);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Fpga_ReadVhdlDesignVersion(portHandle, out version);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
     }
 }

@@ -10,8 +10,8 @@ namespace GApiWrapper
         /// </summary>
         public static void InitInterface(UInt32 portHandle)
         {
-            UInt32 apiRetVal = Module1.G_Common_InitInterface(portHandle);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Common_InitInterface(portHandle);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
         /// <summary>
@@ -20,8 +20,8 @@ namespace GApiWrapper
         public static void GetFirmwareVersion(UInt32 portHandle, out String version)
         {
             StringBuilder text = new StringBuilder(1024);
-            UInt32 apiRetVal = Module1.G_Common_GetFirmwareVersion(portHandle, text, (UInt32)text.Capacity);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Common_GetFirmwareVersion(portHandle, text, (UInt32)text.Capacity);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             version = text.ToString();
         }
 
@@ -30,8 +30,8 @@ namespace GApiWrapper
         /// </summary>
         public static void GetTemperature(UInt32 portHandle, out float coreTemperature, out float coreTemperatureMax, out float coreTemperatureMin, out float boardTemperature)
         {
-            UInt32 apiRetVal = Module1.G_Common_GetTemperature(portHandle, out coreTemperature, out coreTemperatureMax, out coreTemperatureMin, out boardTemperature);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Common_GetTemperature(portHandle, out coreTemperature, out coreTemperatureMax, out coreTemperatureMin, out boardTemperature);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
         /// <summary>
@@ -39,20 +39,20 @@ namespace GApiWrapper
         /// </summary>
         public static void Ethernet_IpAddress_Set(UInt32 portHandle, UInt32 ipAddress)
         {
-            UInt32 apiRetVal = Module1.G_Common_Ethernet_IpAddress_Set(portHandle, ipAddress);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Common_Ethernet_IpAddress_Set(portHandle, ipAddress);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
         public static void Ethernet_SubNetMask_Set(UInt32 portHandle, UInt32 subNetMask)
         {
-            UInt32 apiRetVal = Module1.G_Common_Ethernet_SubNetMask_Set(portHandle, subNetMask);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Common_Ethernet_SubNetMask_Set(portHandle, subNetMask);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
         public static void Ethernet_DefaultGateway_Set(UInt32 portHandle, UInt32 defaultGateway)
         {
-            UInt32 apiRetVal = Module1.G_Common_Ethernet_DefaultGateway_Set(portHandle, defaultGateway);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Common_Ethernet_DefaultGateway_Set(portHandle, defaultGateway);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace GApiWrapper
         /// </summary>
         public static void FeatureCode_Set(UInt32 portHandle, String featureCode)
         {
-            UInt32 apiRetVal = Module1.G_Common_FeatureCode_Set(portHandle, featureCode);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Common_FeatureCode_Set(portHandle, featureCode);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
     }
 }

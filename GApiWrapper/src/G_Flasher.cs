@@ -26,8 +26,8 @@ namespace GApiWrapper
         /// </summary>
         public static void ResetController(UInt32 portHandle, ResetController_Mode mode, [MarshalAs(UnmanagedType.U1)]bool checkForSuccess)
         {
-            UInt32 apiRetVal = Module1.G_Flasher_ResetController(portHandle, (byte)mode, checkForSuccess ? (byte)1 : (byte)0);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Flasher_ResetController(portHandle, (byte)mode, checkForSuccess ? (byte)1 : (byte)0);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
         /// <summary>
@@ -36,8 +36,8 @@ namespace GApiWrapper
         /// </summary>
         public static void FlashFirmware(UInt32 portHandle, string fileName, ProgressCallback progress)
         {
-            UInt32 apiRetVal = Module1.G_Flasher_FlashFirmware(portHandle, fileName, progress);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Flasher_FlashFirmware(portHandle, fileName, progress);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
     }
 }

@@ -280,7 +280,7 @@ namespace GApiWrapper
         [return: MarshalAs(UnmanagedType.U1)]
         public static bool IsGrabber(UInt32 portHandle)
         {
-            return Module1.G_Lvds_IsGrabber(portHandle) != 0;
+            return NativeMethods.G_Lvds_IsGrabber(portHandle) != 0;
         }
 
 
@@ -290,14 +290,14 @@ namespace GApiWrapper
         [return: MarshalAs(UnmanagedType.U1)]
         public static bool IsGenerator(UInt32 portHandle)
         {
-            return Module1.G_Lvds_IsGenerator(portHandle) != 0;
+            return NativeMethods.G_Lvds_IsGenerator(portHandle) != 0;
         }
 
 
         public static void Common_Property_GetById(UInt32 portHandle, Common_PropertyId propertyId, out UInt32 value)
         {
-            UInt32 apiRetVal = Module1.G_Lvds_Common_Property_GetById(portHandle, (UInt32)propertyId, out value);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Lvds_Common_Property_GetById(portHandle, (UInt32)propertyId, out value);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
         }
 
 
@@ -307,8 +307,8 @@ namespace GApiWrapper
         public static void Common_SerDes_Get(UInt32 portHandle, out string serDesName)
         {
             byte apiValue;
-            UInt32 apiRetVal = Module1.G_Lvds_Common_SerDes_Get(portHandle, out apiValue);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Lvds_Common_SerDes_Get(portHandle, out apiValue);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             Lvds_Serdes serDes = Translate_SerDes(apiValue);
             serDesName = ((DescriptionAttribute)typeof(Lvds_Serdes).GetField(serDes.ToString())
                 .GetCustomAttributes(typeof(DescriptionAttribute), false)[0]).Description;
@@ -322,8 +322,8 @@ namespace GApiWrapper
         public static void FrameGrabber1_GetHardwareInfo(UInt32 portHandle, out UInt32 fpgaVersion, out UInt32 hardwareVersion, out FrameGrabber_Deserializer deserializer, out LockState lockState)
         {
             byte apiDeserializer, apiLockState;
-            UInt32 apiRetVal = Module1.G_Lvds_FrameGrabber1_GetHardwareInfo(portHandle, out fpgaVersion, out hardwareVersion, out apiDeserializer, out apiLockState);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Lvds_FrameGrabber1_GetHardwareInfo(portHandle, out fpgaVersion, out hardwareVersion, out apiDeserializer, out apiLockState);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             deserializer = (FrameGrabber_Deserializer)apiDeserializer;
             lockState = (LockState)apiLockState;
         }
@@ -337,8 +337,8 @@ namespace GApiWrapper
             UInt32[] timing = new UInt32[9];
             byte apiSerializer;
             hardwareInfo = new FrameGenerator_GetHardwareInfo_Rsp();
-            UInt32 apiRetVal = Module1.G_Lvds_FrameGenerator_GetHardwareInfo(portHandle, timing, out hardwareInfo.FpgaVersion, out apiSerializer);
-            Module1.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
+            UInt32 apiRetVal = NativeMethods.G_Lvds_FrameGenerator_GetHardwareInfo(portHandle, timing, out hardwareInfo.FpgaVersion, out apiSerializer);
+            NativeMethods.GApiWrapper_Internal_ErrorHandler(portHandle, apiRetVal);
             hardwareInfo.PixelClockFrequency = timing[0];
             hardwareInfo.H_BlankWidth = timing[1];
             hardwareInfo.H_Total = timing[2];

@@ -11,7 +11,7 @@ namespace GApiWrapper
         /// </summary>
         public static void GetNumberOfResistors(UInt32 portHandle, out UInt32 numberOfResistors)
         {
-            numberOfResistors = Module1.G_Resistors_GetNumberOfResistors(portHandle);
+            numberOfResistors = NativeMethods.G_Resistors_GetNumberOfResistors(portHandle);
         }
         #endregion Functions
     }

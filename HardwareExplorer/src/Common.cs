@@ -70,7 +70,7 @@ namespace HardwareExplorer
 
         public static SplashScreen Splash { get; private set; }
 
-        public static Form1 MainForm { get; private set; }
+        public static MainForm MainForm { get; private set; }
         
         public static XElement ConfigFileRootNode { get; private set; }
         
@@ -115,7 +115,7 @@ namespace HardwareExplorer
         public static void StartApplication()
         {
             Splash = new SplashScreen();
-            MainForm = new Form1();
+            MainForm = new MainForm();
             DeviceList = new List<Device>();
             IoWatch = new Stopwatch();
             Stopwatch watch = new Stopwatch();

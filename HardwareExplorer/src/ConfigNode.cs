@@ -9,7 +9,7 @@ namespace HardwareExplorer {
 
         public ConfigurationInfo ConfigInfo { get; set; }
 
-        public ConfigNode(ConfigurationInfo configInfo, Form1 form) {
+        public ConfigNode(ConfigurationInfo configInfo, MainForm form) {
             ConfigInfo = configInfo;
             ImageIndex = form.TreeImageList.Images.IndexOfKey(ImageListKeys.workstation1.ToString());
             SelectedImageIndex = ImageIndex;

@@ -11,7 +11,7 @@ namespace HardwareExplorer
     {
         public Device Device;
 
-        public DeviceNode(Device device, Form1 form)
+        public DeviceNode(Device device, MainForm form)
         {
             Device = device;
 

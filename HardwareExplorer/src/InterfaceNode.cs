@@ -10,7 +10,7 @@ namespace HardwareExplorer
     {
         public Interface Interface { get; private set; }
 
-        public InterfaceNode(Form1 form, Interface iFace)
+        public InterfaceNode(MainForm form, Interface iFace)
         {
             string imageKey = ImageListKeys.DUMMY.ToString();
 

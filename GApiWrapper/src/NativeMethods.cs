@@ -29,7 +29,7 @@ namespace GApiWrapper
     /// P/Invoke layer to the native library G_Api: one extern a native function. Every function
     /// but the few that return a value directly returns 0 on success or an error code.
     /// </summary>
-    internal static class Module1
+    internal static class NativeMethods
     {
         private const string Lib = "G_Api";
 

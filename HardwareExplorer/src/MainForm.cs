@@ -18,12 +18,12 @@ namespace HardwareExplorer
     /// right, plus menus and toolbar buttons for the device actions. Only one instance is expected,
     /// since each construction adds another Tick handler to the shared static timer.
     /// </summary>
-    public class Form1 : Form
+    public class MainForm : Form
     {
         #region definitions
 
         /// <summary>
-        /// Static, so it is shared by every Form1; its interval is set and it is started in the
+        /// Static, so it is shared by every MainForm; its interval is set and it is started in the
         /// constructor.
         /// </summary>
         public static System.Windows.Forms.Timer tempTimer = new System.Windows.Forms.Timer();
@@ -104,7 +104,7 @@ namespace HardwareExplorer
         }
         #endregion
 
-        public Form1()
+        public MainForm()
         {
             InitializeComponent();
             this.TreeImageList = new ImageList();
@@ -122,7 +122,7 @@ namespace HardwareExplorer
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void MainForm_Load(object sender, System.EventArgs e)
 		{
 			// Order matters here: the image list is filled before BuildTreeView so the nodes it
 			// creates can use it.
@@ -224,7 +224,7 @@ namespace HardwareExplorer
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.Treeview_Devices = new System.Windows.Forms.TreeView();
             this.PropertyGrid_Devices = new System.Windows.Forms.PropertyGrid();
@@ -608,7 +608,7 @@ namespace HardwareExplorer
             this.featureControlToolStripMenuItem.Text = "Control";
             this.featureControlToolStripMenuItem.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ContextMenu_Device_FeatureControl_MouseUp);
             // 
-            // Form1
+            // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -620,9 +620,9 @@ namespace HardwareExplorer
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MainMenuStrip = this.menuStrip1;
             this.MinimumSize = new System.Drawing.Size(800, 600);
-            this.Name = "Form1";
+            this.Name = "MainForm";
             this.Text = "Brivoto electronic HardwareExplorer";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.MainForm_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
@@ -1001,25 +1001,25 @@ namespace HardwareExplorer
 			if (intfNode != null)
 			{
 				this.PropertyGrid_Devices.SelectedObject = intfNode.Interface;
-                Form1.deviceSelected = false;
-                Form1.selectedDevice = null;
+                MainForm.deviceSelected = false;
+                MainForm.selectedDevice = null;
 				return;
 			}
 			DeviceNode devNode = e.Node as DeviceNode;
 			if (devNode != null)
 			{
 				this.PropertyGrid_Devices.SelectedObject = devNode.Device;
-                Form1.deviceSelected = true;
-                Form1.selectedDevice = devNode.Device;
-                Common.Update_DeviceTemperature(Form1.selectedDevice);
+                MainForm.deviceSelected = true;
+                MainForm.selectedDevice = devNode.Device;
+                Common.Update_DeviceTemperature(MainForm.selectedDevice);
 				return;
 			}
 			ConfigNode cfgNode = e.Node as ConfigNode;
 			if (cfgNode != null)
 			{
 				this.PropertyGrid_Devices.SelectedObject = cfgNode.ConfigInfo;
-                Form1.deviceSelected = false;
-                Form1.selectedDevice = null;
+                MainForm.deviceSelected = false;
+                MainForm.selectedDevice = null;
 				return;
 			}
 			// Reached for the plain "Devices" node and the placeholder text node, which are
@@ -1124,7 +1124,7 @@ namespace HardwareExplorer
             try
             {
                 Common.Reset();
-                Common.Update_DeviceTemperature(Form1.selectedDevice);
+                Common.Update_DeviceTemperature(MainForm.selectedDevice);
             }
             finally
             {
@@ -1225,11 +1225,11 @@ namespace HardwareExplorer
             Common.AppSettings.SaveSettings();
             // Polls once right away instead of waiting up to 5 seconds for the next tick; a failed
             // read unchecks the button again without changing the setting just saved.
-            if (Form1.deviceSelected == true)
+            if (MainForm.deviceSelected == true)
             {
                 if (Common.AppSettings.UpdateDeviceTemperature == true)
                 {
-                    if (Common.Update_DeviceTemperature(Form1.selectedDevice) == true)
+                    if (Common.Update_DeviceTemperature(MainForm.selectedDevice) == true)
                     {
                         PropertyGrid_Devices.Refresh();
                     }
